@@ -1,0 +1,7 @@
+/// <summary>
+/// Single event key for changes to the mute state.
+/// </summary>
+public enum SoundEvent
+{
+    MUTE_UPDATE
+}
