@@ -1,0 +1,109 @@
+// Stand-in for Unity's Application, Screen, Input, SystemInfo, Random and Debug: this machine's values, a portrait phone screen, console logging.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+
+    public static class Application
+    {
+        // Urls passed to OpenURL, in order (stand-in record for tests).
+        public static readonly List<string> openedUrls = new List<string>();
+        public static int targetFrameRate { get; set; } = -1;
+        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static bool isEditor => false;
+        public static string productName => "Jigsaw";
+        public static string version => "1.0.0";
+        // Settable in the stand-in so a run can go offline.
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static string dataPath => Path.Combine(Engine.rootPath, "Assets");
+        public static string streamingAssetsPath => Path.Combine(Engine.rootPath, "Assets", "StreamingAssets");
+
+        // env GAME_DATA_DIR, else <root>/.data; created if missing.
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Engine.rootPath, ".data");
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+
+        // From env LANG: zh* is ChineseSimplified, anything else English.
+        public static SystemLanguage systemLanguage =>
+            (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("zh", StringComparison.OrdinalIgnoreCase) ? SystemLanguage.ChineseSimplified : SystemLanguage.English;
+
+        public static void OpenURL(string url)
+        {
+            openedUrls.Add(url);
+            Console.WriteLine("[url] " + url);
+        }
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 640;
+        public static int height { get; private set; } = 1136;
+        public static float dpi => 326;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+    }
+
+    public static class Input
+    {
+        public static bool multiTouchEnabled { get; set; } = true;
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceModel => Environment.MachineName;
+        public static DeviceType deviceType => DeviceType.Desktop;
+        public static string operatingSystem => RuntimeInformation.OSDescription;
+
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                string id = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : "";
+                if (id.Length == 0) id = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant();
+                return id;
+            }
+        }
+    }
+
+    public static class Random
+    {
+        static System.Random _rnd = new System.Random(0);
+        public static void InitState(int seed) => _rnd = new System.Random(seed);
+        public static float value => (float)_rnd.NextDouble();
+        // max excluded; min when max <= min.
+        public static int Range(int min, int max) => max <= min ? min : _rnd.Next(min, max);
+        public static float Range(float min, float max) => min + (max - min) * value;
+    }
+
+    public static class Debug
+    {
+        public static bool isDebugBuild => true;
+        public static void Log(object message) => Console.WriteLine("[log] " + message);
+        public static void LogWarning(object message) => Console.WriteLine("[warn] " + message);
+        public static void LogError(object message) => Console.WriteLine("[error] " + message);
+        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+        public static void LogException(Exception exception) => LogError(exception);
+    }
+}
