@@ -35,7 +35,7 @@ public static class Program
                 case "click":
                     GObject obj = Find(arg);
                     if (obj == null) Console.WriteLine("no such object: " + arg);
-                    else obj.onClick.Call();
+                    else Tap(obj);
                     Engine.Run(FRAME, FRAME);
                     break;
                 case "focus":
@@ -57,6 +57,17 @@ public static class Program
             }
         }
         Engine.Broadcast("OnApplicationQuit", null);
+    }
+
+    /// <summary>
+    /// A finger's tap at the object's centre: touch begin, touch end and click, bubbling up.
+    /// </summary>
+    static void Tap(GObject obj)
+    {
+        Stage.inst.touchPosition = obj.LocalToGlobal(new Vector2(obj.width / 2, obj.height / 2));
+        obj.onTouchBegin.BubbleCall();
+        obj.onTouchEnd.BubbleCall();
+        obj.onClick.BubbleCall();
     }
 
     /// <summary>

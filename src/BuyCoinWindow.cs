@@ -3,6 +3,7 @@ using FairyGUI;
 using System;
 using System.Collections.Generic;
 using ThirdSdk;
+using UI.Common;
 using UI.Lobby;
 using UnityEngine;
 

@@ -54,6 +54,7 @@ public class GameInit : MonoBehaviour
 
         // Record and remote config defaults are set up before IAP starts.
         IAPManager.inst.Init();
+        AdLabor.Init();
 
         FairyGUIInit();
 

@@ -474,7 +474,7 @@ public class GameModel
 
         var tInfo = FetchThemeInfo(info.lid);
         if (tInfo != null) {
-            tInfo.aids = info.arrPackageId;
+            tInfo.arrPackId = info.arrPackageId;
         }
     }
 
@@ -573,11 +573,11 @@ public class GameModel
         if(vPack == null ) {
             vPack = new PackageInfo();
             vPack.id = virtualId;
-            vPack.pids = info.arrPictureId;
+            vPack.arrPictureId = info.arrPictureId;
             _dictPackage.Add(virtualId, vPack);
         }
         else {
-            vPack.pids = info.arrPictureId;
+            vPack.arrPictureId = info.arrPictureId;
         }
 
         AppendPictures(info);

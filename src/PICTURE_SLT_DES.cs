@@ -1,5 +1,5 @@
 /// <summary>
-/// Implicit values from NONE = 0, ending with AUTO_UNLOCK at 8.
+/// Implicit values from NONE = 0, ending with SPLIT_JOIN_DIRECT at 10.
 /// </summary>
 public enum PICTURE_SLT_DES
 {
@@ -12,4 +12,6 @@ public enum PICTURE_SLT_DES
     VIP,            //vip
     SHOP,           //商店
     AUTO_UNLOCK,    //自动解锁
+    SPLIT_JOIN_FOR_AUTO,
+    SPLIT_JOIN_DIRECT,
 }

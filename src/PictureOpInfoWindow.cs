@@ -20,6 +20,7 @@ public class PictureOpInfoWindow : WindowExtend{
 	}
 
 	public override void Dispose(){
+		GuideUtil.FinishStartGuide();
 		Message.RemoveListener(MsgType.GAME_CLOSE_SETTLE_NATIVE, OnCloseNative);
 		if(_proxyLike != null) _proxyLike.Clean();
 		_proxyLike = null;
@@ -40,6 +41,8 @@ public class PictureOpInfoWindow : WindowExtend{
 
 	private void InitView(){
 		_frmPictureOp.comSplit.Init(UpdateMask);
+		_frmPictureOp.comSplit.isVip = StoreModel.inst.subscribed;
+		_frmPictureOp.comSplit.OnPictureSltChange();
 		_frmPictureOp.comAuthInfo.Init(_info);
 		_frmPictureOp.comTags.comTg.strTags = _info.tags;
 		LoadPicture();
@@ -70,6 +73,7 @@ public class PictureOpInfoWindow : WindowExtend{
 		if(_hasAchieve){
 			_frmPictureOp.comUnlock.RemoveAd();
 			_frmPictureOp.ctrlState.SetSelectedIndex(1);
+			GuideUtil.TryGuideStart(_frmPictureOp.comSplit.btnJoinPuzzle);
 		}
 		else{
 			_frmPictureOp.ctrlState.SetSelectedIndex(0);
@@ -97,10 +101,11 @@ public class PictureOpInfoWindow : WindowExtend{
 		if(GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE){
 			DailyResetModel.inst.OnUnlockPicture();
 		}
+		_model.AddPicture2Mine(_info, ACHIEVE_TYPE.COIN, GameSltInfo.CurSltPackId, false, GameSltInfo.CurPictureScreenPos, GameSltInfo.pictureIdx, true, GameSltInfo.CurFreeType, false);
 		AnalysticsUtil.OnPictureSelect(GameSltInfo.CurSltPictureId, GameSltInfo.CurSltThemeId,
 			GameSltInfo.CurSltPackId, GameSltInfo.pictureIdx, GameDataUtil.IsFreePicture(GameSltInfo.CurSltPictureId), true,
 			PICTURE_SLT_DES.UNLOCK, true);
-		AnalysticsUtil.CollectBuyJigsaw(_info.id, cost);
+		AnalysticsUtil.CollectBuyJigsaw(_info.id, cost, false);
 
 		// Set before UpdateState and UpdateMask so both show the unlocked state and the piece
 		// count that was last chosen.

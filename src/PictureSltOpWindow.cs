@@ -281,7 +281,7 @@ public class PictureSltOpWindow : WindowExtend, IOcclusionFullWin, IGuideTgt{
 		AnalysticsUtil.OnPictureSelect(GameSltInfo.CurSltPictureId, GameSltInfo.CurSltThemeId,
 			GameSltInfo.CurSltPackId, GameSltInfo.pictureIdx, GameDataUtil.IsFreePicture(GameSltInfo.CurSltPictureId), true,
 			PICTURE_SLT_DES.UNLOCK, true);
-		AnalysticsUtil.CollectBuyJigsaw(GameSltInfo.CurSltPictureInfo.id, cost);
+		AnalysticsUtil.CollectBuyJigsaw(GameSltInfo.CurSltPictureInfo.id, cost, false);
 		if(GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.GUESS){
 			_model.GetGuessFreeOnce();
 		}

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using FairyGUI;
+using UI.Common;
 using UI.Lobby;
 
 public class PictureWallWindow : WindowExtend, IOcclusionFullWin{

@@ -1,4 +1,5 @@
 using UnityEngine;
+using WMAdNative;
 
 namespace WMAdSdk {
 
@@ -8,12 +9,14 @@ namespace WMAdSdk {
     /// </summary>
     public class WMAdFullScreenVideo
     {
+        private VideoAd _native;
 
 
         public WMAdFullScreenVideo(string slotId)
         {
             if (Application.platform != RuntimePlatform.OSXEditor)
             {
+                _native = new VideoAd(slotId, false);
             }
         }
 
@@ -22,6 +25,7 @@ namespace WMAdSdk {
         {
             if (Application.platform != RuntimePlatform.OSXEditor)
             {
+                _native.Load();
             }
         }
 
@@ -29,6 +33,7 @@ namespace WMAdSdk {
         {
             if (Application.platform != RuntimePlatform.OSXEditor)
             {
+                _native.Show();
             }
         }
 
@@ -40,11 +45,13 @@ namespace WMAdSdk {
     /// </summary>
     public class WMAdRewardVideo
     {
+        private VideoAd _native;
 
         public WMAdRewardVideo(string slotId)
         {
             if (Application.platform != RuntimePlatform.OSXEditor)
             {
+                _native = new VideoAd(slotId, true);
             }
         }
 
@@ -52,6 +59,7 @@ namespace WMAdSdk {
         {
             if (Application.platform != RuntimePlatform.OSXEditor)
             {
+                _native.Load();
             }
         }
 
@@ -59,6 +67,7 @@ namespace WMAdSdk {
         {
             if (Application.platform != RuntimePlatform.OSXEditor)
             {
+                _native.Show();
             }
         }
 
@@ -71,6 +80,7 @@ namespace WMAdSdk {
     {
         public static void initSDK(string appId)
         {
+            WMAdSDK.Init(appId);
         }
     }
 }

@@ -98,6 +98,7 @@ namespace UI.Lobby
         {
             _type = type;
             RefreshInfo();
+            GuideUtil.TryGuidePack(this);
         }
 
         private void RefreshInfo()

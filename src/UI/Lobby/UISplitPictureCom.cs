@@ -83,8 +83,10 @@ namespace UI.Lobby
         }
         #region Interface
         internal DelegateDef.calleeVoid calleeConfirm;
+        private Action<PIECE_CNT> _calleeSelected;
         public void Init(Action<PIECE_CNT> calleeSelected)
         {
+            _calleeSelected = calleeSelected;
         }
 
         internal DelegateDef.calleeVoid calleeCachePicture;
@@ -206,8 +208,8 @@ namespace UI.Lobby
                     // A join from this panel always counts as not coming from the daily picture,
                     // and it is set before CollectStartData reads it.
                     GameSltInfo.IsJoinFromDaily = false;
-                    JigsawUtil.JoinGame(GameSltInfo.CurSltPictureInfo, _needRotate, _pieceCnt, false);
                     CollectStartData();
+                    JigsawUtil.JoinGame(GameSltInfo.CurSltPictureInfo, _needRotate, _pieceCnt, false);
 
                     if (calleeConfirm != null)
                     {
@@ -333,6 +335,10 @@ namespace UI.Lobby
 
         private void UpdateState()
         {
+            if (_calleeSelected != null)
+            {
+                _calleeSelected(_pieceCnt);
+            }
             if (_curPictureInfo == null)
             {
                 return;

@@ -157,7 +157,7 @@ namespace UI.Lobby
 		private void OnPackRender(int index, GObject item)
 		{
 			(item as UIPackItem).comProbe.InHomePage = true;
-			(item as UIPackItem).InitPackInfo(_arrBriefPackId[index], _info.id, index);
+			(item as UIPackItem).InitPackInfo(_arrBriefPackId[index], _info.id, index, index);
         }
 
         #endregion

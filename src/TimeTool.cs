@@ -1,0 +1,7 @@
+public static class TimeTool
+{
+    public static uint GetUtcSecond()
+    {
+        return TimeUtils.UtcSecond;
+    }
+}

@@ -1,0 +1,15 @@
+using FairyGUI;
+using UnityEngine;
+
+namespace UI.Lobby
+{
+    /// <summary>
+    /// A row of the lobby wall that the scroll probe can match to a theme.
+    /// </summary>
+    public interface ILobbyScrollItem
+    {
+        GObject obj { get; }
+        Rect rectViewPort { get; }
+        int themeId { get; }
+    }
+}
