@@ -9,12 +9,13 @@ public static class Scenes
     {
         Engine.RegisterScene(ScenceName.Preload, () =>
         {
-            var init = new GameObject("GameInit").AddComponent<GameInit>();
+            var root = new GameObject("GameInit");
+            var init = root.AddComponent<GameInit>();
             init.mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
             init.musicMixer = new AudioMixerGroup { name = "Music" };
             init.sfxMixer = new AudioMixerGroup { name = "SFX" };
             new GameObject("UmengManager").AddComponent<UmengManager>();
-            new GameObject("AutoFPS").AddComponent<AutoFPS>();
+            root.AddComponent<AutoFPS>();
             new GameObject("Core").AddComponent<Core>();
         });
         Engine.RegisterScene(ScenceName.JigsawPark, () =>

@@ -109,6 +109,7 @@ public class AdsTests
     [Fact]
     public void WMAdSdk_NativeCallbacksReachTrackerEvents()
     {
+        TestEnv.Run(1f); // loads that earlier tests asked for arrive first
         var got = new List<string>();
         Action<string> load = p => got.Add("load " + p), fail = p => got.Add("fail " + p),
             show = p => got.Add("show " + p), reward = p => got.Add("reward " + p), close = p => got.Add("close " + p);
@@ -156,6 +157,8 @@ public class AdsTests
         IAPManager.inst.DevSetNoAd(false);
         if (StoreModel.inst.subscribed) StoreModel.inst.DevExpire();
         while (!DailyResetModel.inst.NotNeedAutoOpenVipOnBack) DailyResetModel.inst.OnAutoOpenVip(true);
+        Engine.Broadcast("OnApplicationFocus", true); // a return that earlier tests may have caused
+        TestEnv.Run(1f);
         Ready(AdSceneName.SCN_INTERSTITIAL_BACK);
         Ready(AdSceneName.SCN_VIDEO_COIN);
         int shown = WMAdSDK.shown.Count;

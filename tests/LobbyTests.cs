@@ -171,18 +171,18 @@ public class LobbyTests
     [Fact]
     public void Selection_Browse_LastSlt_CoinUnlock_Story_AutoNext()
     {
-        UIPicturePage page = OpenPack(12);
+        UIPicturePage page = OpenPack(31);
         UIPictureOpFrame frm = Frame<UIPictureOpFrame>(WindowId.PICTURE_OP);
         Pic(page, 2).onClick.Call();
-        Assert.Equal(1203, GameSltInfo.CurSltPictureId);
-        Assert.Equal("Deer", frm.lblPictureName.text);
+        Assert.Equal(3103, GameSltInfo.CurSltPictureId);
+        Assert.Equal("River", frm.lblPictureName.text);
         Close(WindowId.PICTURE_OP);
-        OpenPack(12);
-        Assert.Equal(1203, GameSltInfo.CurSltPictureId);
+        OpenPack(31);
+        Assert.Equal(3103, GameSltInfo.CurSltPictureId);
         Close(WindowId.PICTURE_OP);
 
-        page = OpenPack(12);
-        int[] ids = { 1201, 1202, 1203, 1204 };
+        page = OpenPack(31);
+        int[] ids = { 3101, 3102, 3103, 3104 };
         int idx = System.Array.FindIndex(ids, id => !GameDataUtil.HasAchievePicture(id));
         Assert.True(idx >= 0);
         Pic(page, idx).onClick.Call();
@@ -202,9 +202,9 @@ public class LobbyTests
 
         int next = ids.Skip(1).FirstOrDefault(id => !GameDataUtil.HasAchievePicture(id));
         Assert.NotEqual(0, next);
-        PictureSltOpWindow.Cache4PlayNewrecordEffect(1201);
+        PictureSltOpWindow.Cache4PlayNewrecordEffect(3101);
         ((PictureSltOpWindow)WindowManager.GetWindow(WindowId.PICTURE_OP)).OnOcclusUpdate(true);
-        Assert.Equal(1201, GameSltInfo.CurSltPictureId);
+        Assert.Equal(3101, GameSltInfo.CurSltPictureId);
         Assert.True(TestEnv.RunUntil(() => GameSltInfo.CurSltPictureId == next, 6));
         Close(WindowId.PICTURE_OP);
     }

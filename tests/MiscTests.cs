@@ -64,10 +64,18 @@ public class MiscTests
     [Fact]
     public void DailyFree_OfferedOnceADay_ClaimAddsAndOpensGoing_DismissCloses()
     {
+        // A new day: today's picture is picked and offered once.
         DailyResetModel daily = DailyResetModel.inst;
+        DailyData day = DailyData.FetchCache();
+        day.LastLoginUtc = TimeUtils.UtcSecond - 86400;
+        DailyData.Save(day);
+        daily.Login();
+        CloseAll(WindowId.DAILY_FREE);
+        DailyFreeUtil.UpdatePicture4Today();
         PictureInfo info = GameModel.inst.FetchPictureInfo(daily.DailyFreePictureId);
         Assert.NotNull(info);
-        Assert.Equal(1, daily.DailyFreePopCnt);
+        DailyFreeUtil.TryPopDailyFree();
+        Assert.True(WindowManager.IsOpened(WindowId.DAILY_FREE));
         CloseAll(WindowId.DAILY_FREE);
         DailyFreeUtil.TryPopDailyFree();
         Assert.False(WindowManager.IsOpened(WindowId.DAILY_FREE));
@@ -278,6 +286,7 @@ public class MiscTests
     public void AutoFPS_DropsAfterFiftySlowFrames_ReturnsAfterAMinute()
     {
         AutoFPS fps = AutoFPS.inst;
+        fps.Turn2Cmpt();
         fps.TryHighFPS();
         Application.targetFrameRate = 30;
         TestEnv.Run(45 * TestEnv.FRAME);
