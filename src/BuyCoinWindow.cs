@@ -3,7 +3,6 @@ using FairyGUI;
 using System;
 using System.Collections.Generic;
 using ThirdSdk;
-using UI.Common;
 using UI.Lobby;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using FairyGUI;
-using UI.Common;
 using UI.Lobby;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using FairyGUI;
-using UI.Common;
 using UI.Lobby;
 
 public class PictureWallWindow : WindowExtend, IOcclusionFullWin{

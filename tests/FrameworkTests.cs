@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using FairyGUI;
-using UI.Common;
 using UI.Lobby;
 using UnityEngine;
 using Xunit;

@@ -5,6 +5,7 @@ using System.IO.Compression;
 using System.Linq;
 using Ad;
 using ThirdSdk;
+using UI.Common;
 using UI.Lobby;
 using UnityEngine;
 using UnityEngine.SceneManagement;

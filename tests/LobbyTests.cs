@@ -2,7 +2,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using FairyGUI;
 using ThirdSdk;
-using UI.Common;
 using UI.Lobby;
 using UnityEngine.Networking;
 using Xunit;

@@ -8,7 +8,8 @@ namespace UI.Common
     {
         public static void BindAll()
         {
-            UIObjectFactory.SetPackageItemExtension(UIItemWrapper.URL, typeof(UIItemWrapper));
+            UIObjectFactory.SetPackageItemExtension(UIPictureLoadingCom.URL, typeof(UIPictureLoadingCom));
+            UIObjectFactory.SetPackageItemExtension(UIViewRectCom.URL, typeof(UIViewRectCom));
         }
     }
 }

@@ -25,6 +25,7 @@ namespace UI.Lobby
             UIObjectFactory.SetPackageItemExtension(UIGameTitleBar.URL, typeof(UIGameTitleBar));
             UIObjectFactory.SetPackageItemExtension(UIGuidePieceOp.URL, typeof(UIGuidePieceOp));
             UIObjectFactory.SetPackageItemExtension(UIGuidePopCom.URL, typeof(UIGuidePopCom));
+            UIObjectFactory.SetPackageItemExtension(UIItemWrapper.URL, typeof(UIItemWrapper));
             UIObjectFactory.SetPackageItemExtension(UILobbyScrollProbe.URL, typeof(UILobbyScrollProbe));
             UIObjectFactory.SetPackageItemExtension(UILobbyThemeWall.URL, typeof(UILobbyThemeWall));
             UIObjectFactory.SetPackageItemExtension(UIMineItem.URL, typeof(UIMineItem));
@@ -44,7 +45,6 @@ namespace UI.Lobby
             UIObjectFactory.SetPackageItemExtension(UIPictureItem.URL, typeof(UIPictureItem));
             UIObjectFactory.SetPackageItemExtension(UIPictureItemAnm.URL, typeof(UIPictureItemAnm));
             UIObjectFactory.SetPackageItemExtension(UIPictureItemMark.URL, typeof(UIPictureItemMark));
-            UIObjectFactory.SetPackageItemExtension(UIPictureLoadingCom.URL, typeof(UIPictureLoadingCom));
             UIObjectFactory.SetPackageItemExtension(UIPictureOpFrame.URL, typeof(UIPictureOpFrame));
             UIObjectFactory.SetPackageItemExtension(UIPictureOpInfoFrame.URL, typeof(UIPictureOpInfoFrame));
             UIObjectFactory.SetPackageItemExtension(UIPicturePage.URL, typeof(UIPicturePage));
@@ -70,7 +70,6 @@ namespace UI.Lobby
             UIObjectFactory.SetPackageItemExtension(UIThemeListFrame.URL, typeof(UIThemeListFrame));
             UIObjectFactory.SetPackageItemExtension(UIUnlockEffectCom.URL, typeof(UIUnlockEffectCom));
             UIObjectFactory.SetPackageItemExtension(UIVIPOffSub.URL, typeof(UIVIPOffSub));
-            UIObjectFactory.SetPackageItemExtension(UIViewRectCom.URL, typeof(UIViewRectCom));
             UIObjectFactory.SetPackageItemExtension(UIWindowBgImg.URL, typeof(UIWindowBgImg));
         }
     }

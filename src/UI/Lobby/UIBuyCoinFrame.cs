@@ -2,7 +2,6 @@
 
 using FairyGUI;
 using FairyGUI.Utils;
-using UI.Common;
 using UnityEngine;
 
 namespace UI.Lobby

@@ -4,7 +4,7 @@ using FairyGUI;
 using FairyGUI.Utils;
 using UnityEngine;
 
-namespace UI.Lobby
+namespace UI.Common
 {
     /// <summary>
     /// Invisible area that marks a viewport; rectViewPort is the area it covers in global
@@ -12,7 +12,7 @@ namespace UI.Lobby
     /// </summary>
     public class UIViewRectCom : GComponent
     {
-        public const string URL = "ui://37b09f24lbvwrct";
+        public const string URL = "ui://5cmn0000lbvwrct";
 
         public static UIViewRectCom CreateInstance()
         {

@@ -1,7 +1,7 @@
 using System;
 using FairyGUI;
 
-namespace UI.Common
+namespace UI.Lobby
 {
     /// <summary>
     /// A list cell holding one IWrapperItem, created on demand (after a delay, for staggered
@@ -11,7 +11,7 @@ namespace UI.Common
     {
         public delegate IWrapperItem calleeFetchItemInst(UIItemWrapper wrapper);
 
-        public const string URL = "ui://5cmn0000fwwrap1";
+        public const string URL = "ui://37b09f24fwwrap1";
 
         public int index;
         public Action onItemAdded;
