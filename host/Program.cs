@@ -109,6 +109,7 @@ public static class Program
         sb.Append(" (").Append(obj.GetType().Name).Append(')');
         if (!string.IsNullOrEmpty(obj.text)) sb.Append(" text=\"").Append(obj.text.Replace("\n", "\\n")).Append('"');
         if (!string.IsNullOrEmpty(obj.icon)) sb.Append(" icon=").Append(obj.icon);
+        if (obj is GButton && ((GButton)obj).selected) sb.Append(" selected");
         GComponent com = obj as GComponent;
         if (com != null)
             foreach (Controller c in com.Controllers)

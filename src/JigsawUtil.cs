@@ -21,6 +21,7 @@ public class JigsawUtil
 
         GlobalDef.TotalCnt = PieceCntUtil.Piece2Int(cnt);
         GlobalDef.LockOrent = !rotate;
+        UIStacker.UpdateUIState(UI_STATE.GAME);
         SceneManager.LoadScene(ScenceName.JigsawPark);
     }
 }

@@ -27,24 +27,15 @@ namespace ThirdSdk
         public const int ERR_BILLING_UNAVAILABLE = 3;
         public const int ERR_ITEM_UNAVAILABLE = 4;
 
-        static readonly Dictionary<string, string> PRICES = new Dictionary<string, string>
-        {
-            { "cn.dordato.game.freepuzzle.coin_500", "$0.99" },
-            { "cn.dordato.game.freepuzzle.coin_1000", "$1.99" },
-            { "cn.dordato.game.freepuzzle.coin_5000", "$4.99" },
-            { "cn.dordato.game.freepuzzle.coin_10000", "$9.99" },
-            { "cn.dordato.game.freepuzzle.coin_20000", "$19.99" },
-            { "cn.dordato.game.freepuzzle.coin_100000", "$49.99" },
-            { "cn.dordato.game.freepuzzle.vip_7days", "$1.99" },
-            { "cn.dordato.game.freepuzzle.vip_month", "$5.99" },
-            { "cn.dordato.game.freepuzzle.vip_year", "$29.99" },
-        };
+        /// <summary>Display prices given out in the order the game registers its products, per kind.</summary>
+        static readonly string[] ITEM_PRICES = { "$0.99", "$1.99", "$4.99", "$9.99", "$19.99", "$49.99" };
+        static readonly string[] SUB_PRICES = { "$1.99", "$5.99", "$29.99" };
 
         static readonly ThirdSDK _inst = new ThirdSDK();
         public static ThirdSDK inst { get { return _inst; } }
 
         readonly Dictionary<THIRD_EVENT_TYPE, List<Action<object>>> _listeners = new Dictionary<THIRD_EVENT_TYPE, List<Action<object>>>();
-        readonly HashSet<string> _products = new HashSet<string>();
+        readonly Dictionary<string, string> _products = new Dictionary<string, string>();
         string _token;
 
         /// <summary>Every analytics event sent, each with its own copy of the parameters.</summary>
@@ -55,7 +46,11 @@ namespace ThirdSdk
         public void InitUnityPurchase(List<string> consumables, List<string> nonConsumables, List<string> subscriptions)
         {
             foreach (var l in new[] { consumables, nonConsumables, subscriptions })
-                if (l != null) _products.UnionWith(l);
+                for (int i = 0; l != null && i < l.Count; i++)
+                {
+                    string[] ladder = l == subscriptions ? SUB_PRICES : ITEM_PRICES;
+                    _products[l[i]] = ladder[Math.Min(i, ladder.Length - 1)];
+                }
         }
 
         public void AddListener(THIRD_EVENT_TYPE type, Action<object> callback)
@@ -69,7 +64,7 @@ namespace ThirdSdk
         {
             storeRequests.Add(productId);
             Console.WriteLine("[store] purchase " + productId + ": unpaid");
-            Dispatch(THIRD_EVENT_TYPE.TET_IAP_PURCHASE_FAILED, _products.Contains(productId) ? ERR_BILLING_UNAVAILABLE : ERR_ITEM_UNAVAILABLE);
+            Dispatch(THIRD_EVENT_TYPE.TET_IAP_PURCHASE_FAILED, _products.ContainsKey(productId) ? ERR_BILLING_UNAVAILABLE : ERR_ITEM_UNAVAILABLE);
         }
 
         public void Restore()
@@ -81,7 +76,7 @@ namespace ThirdSdk
 
         public string GetIapPrice(string id)
         {
-            return id != null && PRICES.TryGetValue(id, out var p) ? p : string.Empty;
+            return id != null && _products.TryGetValue(id, out var p) ? p : string.Empty;
         }
 
         public string GetUserToken()

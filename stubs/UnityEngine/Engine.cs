@@ -81,6 +81,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in objects.ToArray())
                 if (go && go.transform.parent == null && !go._keep) DestroyNow(go);
+            System.Console.WriteLine("[scene] " + name);
             build();
         }
 
