@@ -1,4 +1,7 @@
-// Stand-in for FairyGUI's UIPackage, PackageItem and UIObjectFactory: packages are view files Assets/Resources/UI/<name>.xml (see PLAN "View file format").
+// Stand-in for FairyGUI's UIPackage, PackageItem and UIObjectFactory: packages are view files Assets/Resources/UI/<name>.xml.
+// View format: <package id name> holding <component id name extends width height> elements, each with
+// <controller name pages>, <transition name duration> and <child name type src|defaultItem x y width height text icon visible>;
+// a component's URL is "ui://" + package id + component id, type is graph|image|text|richtext|loader|list|button|label|scrollbar|component.
 using System;
 using System.Collections.Generic;
 using FairyGUI.Utils;
