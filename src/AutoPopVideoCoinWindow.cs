@@ -1,4 +1,3 @@
-using FairyGUI;
 using UI.Lobby;
 
 /// <summary>

@@ -1,5 +1,5 @@
 /// <summary>
-/// The game being played: picture, piece count, rotation, and whether it has a live backdrop.
+/// The game being played: whether it has a live backdrop.
 /// </summary>
 public class JigsawModel
 {
@@ -10,8 +10,5 @@ public class JigsawModel
         get { return _inst; }
     }
 
-    public PictureInfo info;
-    public PIECE_CNT cnt;
-    public bool rotate;
     public bool isAnm;
 }

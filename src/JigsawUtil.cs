@@ -3,9 +3,9 @@ using UnityEngine.SceneManagement;
 public class JigsawUtil
 {
     /// <summary>
-    /// Records the join (daily count, the continue list, the picture's record), sets up the game
-    /// model and the piece total, then loads the puzzle scene. The illustration must already be in
-    /// TexPool, and for a live game the live bundle too.
+    /// Records the join (daily count, the continue list, the picture's record), sets the piece total
+    /// and rotation lock, then loads the puzzle scene. The illustration (and a live game's bundle)
+    /// must already be in TexPool.
     /// </summary>
     public static void JoinGame(PictureInfo info, bool rotate, PIECE_CNT cnt, bool isAnm)
     {
@@ -13,12 +13,7 @@ public class JigsawUtil
         GameModel.inst.Save4Continue(info.id, false);
         RecordModel.inst.OnJoinGame(info.id, cnt, rotate);
 
-        JigsawModel model = JigsawModel.inst;
-        model.info = info;
-        model.cnt = cnt;
-        model.rotate = rotate;
-        model.isAnm = isAnm;
-
+        JigsawModel.inst.isAnm = isAnm;
         GlobalDef.TotalCnt = PieceCntUtil.Piece2Int(cnt);
         GlobalDef.LockOrent = !rotate;
         UIStacker.UpdateUIState(UI_STATE.GAME);

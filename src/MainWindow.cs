@@ -11,8 +11,7 @@ public class MainWindow : WindowExtend, IOcclusionFullWin{
 
 	protected override void OnInit(){
 		base.OnInit();
-		_frmTheme = contentPane as UIThemeFrame;
-		_frmTheme.Init();
+		(contentPane as UIThemeFrame).Init();
 	}
 
 	protected override void OnShown(){
@@ -26,6 +25,4 @@ public class MainWindow : WindowExtend, IOcclusionFullWin{
 			UIStacker.UpdateUIState(UI_STATE.HOME);
 		}
 	}
-
-	private UIThemeFrame _frmTheme;
 }

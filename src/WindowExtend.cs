@@ -57,7 +57,7 @@ public class WindowExtend : Window
             GRoot.inst.modalLayer.alpha = modalAlpha;
             if (closeWhenClickModal) GRoot.inst.modalLayer.onClick.Add(OnModalClick);
         }
-        if (_scaleFadeIn) Tween(0.8f, 1f, 0f, 1f, Vector2.zero, null);
+        if (_scaleFadeIn) Tween(0.8f, 1f, 0f, 1f, null);
     }
 
     /// <summary>
@@ -72,12 +72,7 @@ public class WindowExtend : Window
             FinishClose();
             return;
         }
-        Vector2 move = Vector2.zero;
-        if (fadeOutType == FadeOutType.UpOut) move.y = -height;
-        else if (fadeOutType == FadeOutType.DownOut) move.y = height;
-        else if (fadeOutType == FadeOutType.LeftOut) move.x = -width;
-        else if (fadeOutType == FadeOutType.RightOut) move.x = width;
-        Tween(1f, fadeOutType == FadeOutType.ScaleOut ? 0.8f : 1f, 1f, 0f, move, FinishClose);
+        Tween(1f, 0.8f, 1f, 0f, FinishClose);
     }
 
     public override void Dispose()
@@ -104,13 +99,12 @@ public class WindowExtend : Window
     }
 
     /// <summary>
-    /// Scales, fades and moves the window over FADE_DUR, frame by frame.
+    /// Scales and fades the window over FADE_DUR, frame by frame.
     /// </summary>
-    private void Tween(float scale0, float scale1, float alpha0, float alpha1, Vector2 move, Action done)
+    private void Tween(float scale0, float scale1, float alpha0, float alpha1, Action done)
     {
         StopTween();
         float t0 = Time.time;
-        Vector2 pos0 = xy;
         SetPivot(0.5f, 0.5f);
         _tick = (param) => {
             float t = Mathf.Min(Time.time - t0, FADE_DUR);
@@ -118,7 +112,6 @@ public class WindowExtend : Window
             float s = scale0 + (scale1 - scale0) * k;
             SetScale(s, s);
             alpha = alpha0 + (alpha1 - alpha0) * k;
-            xy = pos0 + move * k;
             if (t >= FADE_DUR)
             {
                 StopTween();

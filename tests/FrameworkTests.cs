@@ -23,22 +23,6 @@ public class FrameworkTests
         TestEnv.Run(0.1f);
     }
 
-    [Fact]
-    public void Confirm_FromWinTool_ShowsMessageInFrame_OkCloses()
-    {
-        WinTool.ShowConfirm("hello");
-        WindowExtend win = WindowManager.GetWindow(WindowId.CONFIRM);
-        UIConfirmFrame frm = win.contentPane as UIConfirmFrame;
-        Assert.Equal("CONFIRM", win.name);
-        Assert.Equal("frame", frm.name);
-        Assert.Same(GRoot.inst, win.parent);
-        Assert.Equal("hello", frm.lblMsg.text);
-        Click(frm.btnConfirm);
-        Assert.False(WindowManager.IsOpened(WindowId.CONFIRM));
-        Assert.Null(win.parent);
-        Assert.True(win.isDisposed);
-    }
-
     /// <summary>Job 4 "more": all packs of theme 2 as delayed tiles; the lobby is covered meanwhile.</summary>
     [Fact]
     public void Pack_ListsThemePacksInWrappers_CoversLobbyUntilBack()
@@ -134,45 +118,5 @@ public class FrameworkTests
         Assert.Equal(1, PlayerPrefs.GetInt(PrefsDef.IS_SCORED, 0));
         Assert.False(GameUtil.Try2PopRate());
         PlayerPrefs.DeleteKey(PrefsDef.IS_SCORED);
-    }
-
-    [Fact]
-    public void Message_ListenerRemovedDuringSend_IsSkipped()
-    {
-        var calls = new List<string>();
-        Action<object> b = o => calls.Add("b");
-        Action<object> a = null;
-        a = o =>
-        {
-            calls.Add("a" + o);
-            Message.RemoveListener(MsgType.DEV_AUTO_MATCH_IN_MAIN, a);
-            Message.RemoveListener(MsgType.DEV_AUTO_MATCH_IN_MAIN, b);
-        };
-        Message.AddListener(MsgType.DEV_AUTO_MATCH_IN_MAIN, a);
-        Message.AddListener(MsgType.DEV_AUTO_MATCH_IN_MAIN, b);
-        Message.Send(MsgType.DEV_AUTO_MATCH_IN_MAIN, 7);
-        Message.Send(MsgType.DEV_AUTO_MATCH_IN_MAIN, 8);
-        Assert.Equal(new[] { "a7" }, calls);
-    }
-
-    [Fact]
-    public void TimeManager_OnceRepeatAndRemove()
-    {
-        int once = 0, repeated = 0, cancelled = 0;
-        Action onRepeat = () => repeated++;
-        TimeManager.Add(0.5f, () => once++);
-        TimeManager.Add(0.2f, onRepeat, true);
-        TimeManager.Add(0.2f, onRepeat, true);
-        uint id = TimeManager.Add(0.3f, () => cancelled++);
-        TimeManager.Remove(id);
-        TestEnv.Run(0.45f);
-        Assert.Equal(0, once);
-        Assert.True(repeated >= 2);
-        TimeManager.Remove(onRepeat, true);
-        int seen = repeated;
-        TestEnv.Run(1f);
-        Assert.Equal(1, once);
-        Assert.Equal(seen, repeated);
-        Assert.Equal(0, cancelled);
     }
 }

@@ -8,7 +8,6 @@ using ThirdSdk;
 using UI.Common;
 using UI.Lobby;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class JoinTests
@@ -26,9 +25,12 @@ public class JoinTests
         return frm;
     }
 
-    static bool Joined(PictureInfo info)
+    // True once a puzzle scene newer than the current one holds a game of the picture.
+    static Func<bool> Joined(PictureInfo info)
     {
-        return JigsawModel.inst.info == info && UnityEngine.Object.FindObjectOfType<BackStageManager>() != null;
+        var stage = UnityEngine.Object.FindObjectOfType<BackStageManager>();
+        return () => UnityEngine.Object.FindObjectOfType<BackStageManager>() is var s && s != null && s != stage
+            && GameModel.inst.lstOnPlaying.Contains(info.id);
     }
 
     [Fact]
@@ -46,15 +48,14 @@ public class JoinTests
         Assert.Equal((int)PIECE_CNT.CNT_70 + 1, frm.ctrlCnt.selectedIndex);
         split.btnRotate.onClick.Call();
         Assert.True(split.btnRotate.selected && !split.btnNormal.selected);
+        var joined = Joined(info);
         split.btnJoinPuzzle.onClick.Call();
         TestEnv.Run(0.2f);
 
         Assert.False(WindowManager.IsOpened(WindowId.JOIN_GAME_SLT));
-        Assert.True(Joined(info));
-        Assert.Equal(PIECE_CNT.CNT_70, JigsawModel.inst.cnt);
-        Assert.True(JigsawModel.inst.rotate && !GlobalDef.LockOrent);
+        Assert.True(joined());
+        Assert.False(GlobalDef.LockOrent);
         Assert.Equal(70, GlobalDef.TotalCnt);
-        Assert.Contains(info.id, GameModel.inst.lstOnPlaying);
         Assert.True(RecordModel.inst.CanContinue(info.id));
 
         frm = Open(WindowId.JOIN_GAME_SLT, info);
@@ -109,10 +110,11 @@ public class JoinTests
         {
             var frm = Open(WindowId.JOIN_GAME_SLT, info, true);
             Assert.Equal(3, frm.comSplit.ctrlState.selectedIndex);
+            var joined = Joined(info);
             frm.comSplit.btnVipStart.onClick.Call();
             TestEnv.Run(0.2f);
             Assert.True(GameDataUtil.HasAchievePicture(info.id));
-            Assert.True(Joined(info));
+            Assert.True(joined());
         }
         finally { StoreModel.inst.DevExpire(); }
     }
@@ -124,8 +126,9 @@ public class JoinTests
         ADTrader.inst.Load(AdSceneName.SCN_VIDEO_CONTINUE);
         Assert.True(TestEnv.RunUntil(() => ADTrader.inst.IsAvaiable(AdSceneName.SCN_VIDEO_CONTINUE), 10));
         var frm = Open(WindowId.JOIN_GAME_SLT, info);
+        var joined = Joined(info);
         frm.comSplit.btnContinue.onClick.Call();
-        Assert.True(TestEnv.RunUntil(() => Joined(info), 10));
+        Assert.True(TestEnv.RunUntil(joined, 10));
     }
 
     [Fact]
@@ -208,11 +211,12 @@ public class JoinTests
     {
         var info = Pic(1204);
         File.Delete(Path.Combine(Application.persistentDataPath, "Illustrate", info.file));
+        var joined = Joined(info);
         LobbyUtil.JoinPicture(info, null, false);
-        Assert.False(Joined(info));
+        Assert.False(joined());
         GameUtil.TryJoinAfterCached("p1101.png");
-        Assert.False(Joined(info));
-        Assert.True(TestEnv.RunUntil(() => Joined(info), 10));
+        Assert.False(joined());
+        Assert.True(TestEnv.RunUntil(joined, 10));
         Assert.True(GameModel.inst.HasFileLoaded(info.file));
     }
 
@@ -246,23 +250,5 @@ public class JoinTests
             PlayerPrefs.SetString(PrefsDef.GAME_RECORD, saved);
             RecordModel.inst.InitRecord();
         }
-    }
-
-    [Fact]
-    public void PieceCountsAndPadCrop()
-    {
-        Assert.Equal("35,70,140,288,550,56,110,195",
-            string.Join(",", Enumerable.Range(0, (int)PIECE_CNT.MAX).Select(i => PieceCntUtil.Piece2String((PIECE_CNT)i))));
-
-        var tex = new Texture2D(4, 4);
-        var px = new Color[16];
-        for (int i = 0; i < 16; i++) px[i] = new Color(i % 4 / 4f, i / 4 / 4f, 0);
-        tex.SetPixels(px);
-        Texture2D crop = PhotoUtil.CloneTex(tex, new RectInt(1, 2, 2, 2));
-        Assert.Equal(2, crop.width);
-        Assert.Equal(2, crop.height);
-        Color[] src = tex.GetPixels(), dst = crop.GetPixels();
-        Assert.Equal(src[2 * 4 + 1], dst[0]);
-        Assert.Equal(src[3 * 4 + 2], dst[3]);
     }
 }

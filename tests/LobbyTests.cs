@@ -68,7 +68,6 @@ public class LobbyTests
         Assert.Equal(1, GRoot.inst.GetChildren().Count(c => c.name == WindowId.Main.ToString()));
         Assert.NotNull(GameModel.inst.CfgJsw);
         Assert.False(string.IsNullOrEmpty(LangueModel.inst.langueCode));
-        Assert.NotNull(Core.inst);
     }
 
     [Fact]

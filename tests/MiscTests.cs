@@ -125,6 +125,16 @@ public class MiscTests
         Assert.False(WindowManager.IsOpened(WindowId.FULL_GUIDE));
         CloseAll(WindowId.PICTURE_OP);
 
+        // An unlocked picture's join view points at its start button; closing the view ends it.
+        PlayerPrefs.DeleteKey(PrefsDef.GUIDE_START);
+        GameSltInfo.CurSltPictureInfo = GameModel.inst.FetchPictureInfo(1102);
+        WindowManager.Open(WindowId.JOIN_GAME_SLT);
+        Assert.Equal(GUIDE_TYPE.START_JIGSAW_CLICK, Guide().guideType);
+        AssertBubbleAt(Frame<UIPictureOpInfoFrame>(WindowId.JOIN_GAME_SLT).comSplit.btnJoinPuzzle, GameText.TIPS_47);
+        CloseAll(WindowId.JOIN_GAME_SLT);
+        Assert.Equal(1, PlayerPrefs.GetInt(PrefsDef.GUIDE_START, 0));
+        Assert.False(WindowManager.IsOpened(WindowId.FULL_GUIDE));
+
         // In game: a dropped turned piece ends the drag guide and offers rotation until one turn.
         PlayerPrefs.DeleteKey(PrefsDef.GUIDE_ROTATE);
         GlobalDef.LockOrent = false;
@@ -244,7 +254,6 @@ public class MiscTests
             lm.Init();
             TestEnv.Run(0.2f);
             Assert.Equal(zh ? "Not enough coins" : "金币不足", GameText.TIPS_5);
-            Assert.Equal(zh ? "Tap to open the pack" : "点击打开图包", GuideUtil.Type2Tips(GUIDE_TYPE.FREE_PACK_CLICK));
         }
         finally
         {

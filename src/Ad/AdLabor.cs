@@ -43,12 +43,12 @@ public static class AdLabor
     }
 
     /// <summary>
-    /// An interstitial on return, never for no-ads buyers or subscribers nor over a shown ad; one
-    /// not ready is loaded for the next return.
+    /// An interstitial on return, never for subscribers nor over a shown ad (ADTrader holds none for
+    /// no-ads buyers); one not ready is loaded for the next return.
     /// </summary>
     public static void ItstFromBack()
     {
-        if (BackFromAd || IAPManager.inst.isNoAd || StoreModel.inst.subscribed) return;
+        if (BackFromAd || StoreModel.inst.subscribed) return;
         if (_skipNextItst)
         {
             _skipNextItst = false;

@@ -3,15 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+    public enum RuntimePlatform { OSXEditor, IPhonePlayer, Android }
+    public enum SystemLanguage { Chinese, English, ChineseSimplified, ChineseTraditional }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+    public enum DeviceType { Desktop }
 
     public static class Application
     {
@@ -19,12 +17,9 @@ namespace UnityEngine
         public static readonly List<string> openedUrls = new List<string>();
         public static int targetFrameRate { get; set; } = -1;
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
         public static string productName => "Jigsaw";
         public static string version => "1.0.0";
-        // Settable in the stand-in so a run can go offline.
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static string dataPath => Path.Combine(Engine.rootPath, "Assets");
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string streamingAssetsPath => Path.Combine(Engine.rootPath, "Assets", "StreamingAssets");
 
         // env GAME_DATA_DIR, else <root>/.data; created if missing.
@@ -53,7 +48,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen
@@ -61,7 +55,7 @@ namespace UnityEngine
         public static int width { get; private set; } = 640;
         public static int height { get; private set; } = 1136;
         public static float dpi => 326;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        public static int sleepTimeout { get; set; }
         public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
     }
 
@@ -76,25 +70,16 @@ namespace UnityEngine
         public static DeviceType deviceType => DeviceType.Desktop;
         public static string operatingSystem => RuntimeInformation.OSDescription;
 
-        public static string deviceUniqueIdentifier
-        {
-            get
-            {
-                string id = File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : "";
-                if (id.Length == 0) id = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant();
-                return id;
-            }
-        }
+        // This machine's id, else its name.
+        public static string deviceUniqueIdentifier =>
+            File.Exists("/etc/machine-id") ? File.ReadAllText("/etc/machine-id").Trim() : Environment.MachineName;
     }
 
     public static class Random
     {
-        static System.Random _rnd = new System.Random(0);
-        public static void InitState(int seed) => _rnd = new System.Random(seed);
-        public static float value => (float)_rnd.NextDouble();
+        static readonly System.Random _rnd = new System.Random(0);
         // max excluded; min when max <= min.
         public static int Range(int min, int max) => max <= min ? min : _rnd.Next(min, max);
-        public static float Range(float min, float max) => min + (max - min) * value;
     }
 
     public static class Debug
@@ -103,7 +88,6 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine("[log] " + message);
         public static void LogWarning(object message) => Console.WriteLine("[warn] " + message);
         public static void LogError(object message) => Console.WriteLine("[error] " + message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogException(Exception exception) => LogError(exception);
     }
 }

@@ -9,13 +9,13 @@ using StbImageSharp;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5, ETC_RGB4 = 34 }
+    public enum TextureFormat { RGBA32, ETC_RGB4 }
 
     public class TextAsset : Object
     {
-        internal TextAsset(byte[] bytes) { this.bytes = bytes; }
-        public byte[] bytes { get; }
-        public string text => new StreamReader(new MemoryStream(bytes), Encoding.UTF8).ReadToEnd();
+        readonly byte[] _bytes;
+        internal TextAsset(byte[] bytes) { _bytes = bytes; }
+        public string text => new StreamReader(new MemoryStream(_bytes), Encoding.UTF8).ReadToEnd();
     }
 
     public class AudioClip : Object { }
@@ -28,10 +28,10 @@ namespace UnityEngine
         public int height { get; protected set; }
     }
 
-    // Pixels kept as RGBA bytes, row 0 at the bottom as in Unity.
+    // Pixels kept as RGBA colors, row 0 at the bottom as in Unity.
     public class Texture2D : Texture
     {
-        Color32[] _pixels;
+        Color[] _pixels;
         public TextureFormat format { get; private set; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
@@ -40,32 +40,30 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
             format = textureFormat;
-            _pixels = new Color32[width * height];
+            _pixels = new Color[width * height];
         }
 
-        internal Texture2D Copy() { var t = (Texture2D)Clone(); t._pixels = (Color32[])_pixels.Clone(); return t; }
-
         // Decodes a PNG or JPG and takes its size; false (texture unchanged) when the bytes are no image.
-        public bool LoadImage(byte[] data, bool markNonReadable = false)
+        public bool LoadImage(byte[] data)
         {
             ImageResult img;
             try { img = ImageResult.FromMemory(data, ColorComponents.RedGreenBlueAlpha); }
             catch (Exception) { return false; }
             width = img.Width;
             height = img.Height;
-            _pixels = new Color32[width * height];
+            _pixels = new Color[width * height];
+            byte[] d = img.Data;
             for (int y = 0; y < height; y++)
                 for (int x = 0; x < width; x++)
                 {
                     int i = ((height - 1 - y) * width + x) * 4;
-                    _pixels[y * width + x] = new Color32(img.Data[i], img.Data[i + 1], img.Data[i + 2], img.Data[i + 3]);
+                    _pixels[y * width + x] = new Color(d[i] / 255f, d[i + 1] / 255f, d[i + 2] / 255f, d[i + 3] / 255f);
                 }
             return true;
         }
 
-        public Color32[] GetPixels32() => (Color32[])_pixels.Clone();
-        public Color[] GetPixels() => GetPixels(0, 0, width, height);
-        public void SetPixels(Color[] colors) => SetPixels(0, 0, width, height, colors);
+        public Color[] GetPixels() => (Color[])_pixels.Clone();
+        public void SetPixels(Color[] colors) => colors.CopyTo(_pixels, 0);
 
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
@@ -75,40 +73,33 @@ namespace UnityEngine
             return block;
         }
 
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++) _pixels[(y + j) * width + x + i] = colors[j * blockWidth + i];
-        }
-
-        public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
+        public void Apply() { }
     }
 
     public static class Resources
     {
         static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 
-        public static Object Load(string path) => Load(path, typeof(Object));
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path) => Load<Object>(path);
 
         // Assets/Resources/<path>.<ext>, the extension telling the asset type; null when none fits.
-        public static Object Load(string path, Type type)
+        public static T Load<T>(string path) where T : Object
         {
-            string full = Path.Combine(Application.dataPath, "Resources", path);
+            string full = Path.Combine(Engine.rootPath, "Assets", "Resources", path);
             string dir = Path.GetDirectoryName(full), stem = Path.GetFileName(full);
             if (!Directory.Exists(dir)) return null;
             foreach (string file in Directory.GetFiles(dir, stem + ".*"))
             {
-                if (Path.GetFileNameWithoutExtension(file) != stem || !type.IsAssignableFrom(AssetLoader.TypeOf(file))) continue;
+                if (Path.GetFileNameWithoutExtension(file) != stem || !typeof(T).IsAssignableFrom(AssetLoader.TypeOf(file))) continue;
                 if (!_cache.TryGetValue(file, out Object asset) || !asset)
                     _cache[file] = asset = AssetLoader.Make(stem, Path.GetExtension(file), File.ReadAllBytes(file));
-                if (asset) return asset;
+                if (asset) return (T)asset;
             }
             return null;
         }
     }
 
-    // Stand-in bundle: a zip whose entries are named assets (name.png/.jpg, name.txt/.json/.xml/.bytes, name.wav/.ogg/.mp3, name.prefab).
+    // Stand-in bundle: a zip of named assets, typed by extension as in Resources.
     public class AssetBundle : Object
     {
         readonly Dictionary<string, byte[]> _entries = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
@@ -146,27 +137,17 @@ namespace UnityEngine
             }
         }
 
-        public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
-
         // The entry named name (any case, without extension) whose extension gives a T; else null.
-        public Object LoadAsset(string name, Type type)
+        public T LoadAsset<T>(string name) where T : Object
         {
             foreach (var e in _entries)
             {
                 string stem = Path.GetFileNameWithoutExtension(e.Key);
-                if (!string.Equals(stem, name, StringComparison.OrdinalIgnoreCase) || !type.IsAssignableFrom(AssetLoader.TypeOf(e.Key))) continue;
+                if (!string.Equals(stem, name, StringComparison.OrdinalIgnoreCase) || !typeof(T).IsAssignableFrom(AssetLoader.TypeOf(e.Key))) continue;
                 if (!_loaded.TryGetValue(e.Key, out Object asset)) _loaded[e.Key] = asset = AssetLoader.Make(stem, Path.GetExtension(e.Key), e.Value);
-                if (asset) return asset;
+                if (asset) return (T)asset;
             }
             return null;
-        }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            if (unloadAllLoadedObjects) foreach (Object o in _loaded.Values) if (o) o._destroyed = true;
-            _loaded.Clear();
-            _entries.Clear();
-            _destroyed = true;
         }
     }
 
@@ -196,11 +177,11 @@ namespace UnityEngine
         }
 
         // A prefab file holds JSON (empty = an empty object), an asset outside the scene that Instantiate copies and wakes:
-        // {"active":true,"components":{"TypeName":{field values}},"children":[{"name":"over", ...same keys}]}
+        // {"components":{"TypeName":{field values}},"children":[{"name":"over", ...same keys}]}
         static GameObject Prefab(string name, JObject def, Transform parent)
         {
-            var go = new GameObject(name, false) { _active = (bool?)def["active"] ?? true };
-            go.transform.SetParent(parent, false);
+            var go = new GameObject(name, false);
+            go.transform.SetParent(parent);
             if (def["components"] is JObject comps)
                 foreach (var p in comps.Properties())
                 {
@@ -226,7 +207,7 @@ namespace UnityEngine
     {
         // The state last passed to Play (stand-in record), null before any.
         public string playedState { get; private set; }
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0) => playedState = stateName;
+        public void Play(string stateName) => playedState = stateName;
     }
 
     public class Camera : Behaviour { }
@@ -239,17 +220,10 @@ namespace UnityEngine
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
         public bool loop { get; set; }
         public float volume { get; set; } = 1;
-        public bool isPlaying { get; private set; }
 
-        public void Play()
-        {
-            if (!clip) return;
-            isPlaying = true;
-            Record(clip);
-        }
-
-        public void PlayOneShot(AudioClip c, float volumeScale = 1) { if (c) Record(c); }
-        public void Stop() => isPlaying = false;
+        public void Play() { if (clip) Record(clip); }
+        public void PlayOneShot(AudioClip c) { if (c) Record(c); }
+        public void Stop() { }
 
         static void Record(AudioClip c)
         {

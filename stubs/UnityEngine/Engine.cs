@@ -18,7 +18,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
         static string _root;
 
-        // Folder holding Assets/: env GAME_ROOT, else the first parent of the current or the program's folder holding Assets/Resources.
+        // Folder holding Assets/: env GAME_ROOT, else the nearest parent of the working or program folder holding Assets/Resources.
         public static string rootPath
         {
             get
@@ -37,7 +37,7 @@ namespace UnityEngine
         }
 
         // One frame: Time advances by dt; pending Starts; Update; coroutines; LateUpdate; onFrame; destroy queue.
-        public static void Step(float dt = 1f / 30)
+        public static void Step(float dt)
         {
             Time.frameCount++;
             Time.deltaTime = dt;
@@ -57,7 +57,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Run(float seconds, float dt = 1f / 30)
+        public static void Run(float seconds, float dt)
         {
             for (int n = (int)Math.Ceiling(seconds / dt - 1e-4); n > 0; n--) Step(dt);
         }
@@ -65,11 +65,11 @@ namespace UnityEngine
         // Registers what a scene holds: build creates its objects when the scene loads.
         public static void RegisterScene(string name, Action build) => _scenes[name] = build;
 
-        // Calls the named method on every MonoBehaviour of every active object (how the system tells all scripts, e.g. OnApplicationFocus).
-        public static void Broadcast(string methodName, object value = null)
+        // Calls the named method on every script of every active object (e.g. OnApplicationFocus).
+        public static void Broadcast(string methodName, object value)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (mb && mb.gameObject.activeInHierarchy) Call(mb, methodName, value, true);
+                if (mb && mb.gameObject.activeInHierarchy) Call(mb, methodName, value);
         }
 
         internal static void LoadScene(string name)
@@ -91,36 +91,26 @@ namespace UnityEngine
                 if (mb && mb.enabled && mb._awoken && mb.gameObject.activeInHierarchy) yield return mb;
         }
 
+        // Puts a tree made outside the scene (a prefab copy) into it, then wakes its active scripts.
         internal static void Register(GameObject go)
         {
-            var all = new List<GameObject>();
-            Gather(go, all);
-            foreach (GameObject g in all)
-            {
-                g._inScene = true;
-                objects.Add(g);
-                foreach (Component c in g._components) if (c is MonoBehaviour mb) behaviours.Add(mb);
-            }
-            foreach (GameObject g in all)
-                if (g.activeInHierarchy)
-                    foreach (Component c in g._components.ToArray()) if (c is MonoBehaviour mb && mb) mb.Wake();
+            Add(go);
+            if (go.activeInHierarchy) Activate(go);
         }
 
-        static void Gather(GameObject go, List<GameObject> all)
+        static void Add(GameObject g)
         {
-            all.Add(go);
-            foreach (Transform t in go.transform) Gather(t.gameObject, all);
+            g._inScene = true;
+            objects.Add(g);
+            foreach (Component c in g._components) if (c is MonoBehaviour mb) behaviours.Add(mb);
+            foreach (Transform t in g.transform) Add(t.gameObject);
         }
 
-        internal static void Activate(GameObject go, bool on)
+        // Wakes the scripts of an object that just became active, and of its active children.
+        internal static void Activate(GameObject go)
         {
-            foreach (Component c in go._components.ToArray())
-                if (c is MonoBehaviour mb && mb)
-                {
-                    if (on) mb.Wake();
-                    else if (mb._awoken && mb.enabled) Call(mb, "OnDisable");
-                }
-            foreach (Transform t in go.transform) if (t.gameObject._active) Activate(t.gameObject, on);
+            foreach (Component c in go._components.ToArray()) if (c is MonoBehaviour mb && mb) mb.Wake();
+            foreach (Transform t in go.transform) if (t.gameObject._active) Activate(t.gameObject);
         }
 
         internal static void QueueDestroy(Object o) { if (!_destroyQueue.Contains(o)) _destroyQueue.Add(o); }
@@ -131,23 +121,19 @@ namespace UnityEngine
             if (o is GameObject go)
             {
                 foreach (Transform t in go.transform) DestroyNow(t.gameObject);
-                foreach (Component c in go._components.ToArray()) DestroyNow(c);
-                go.transform.SetParent(null, false);
+                foreach (Component c in go._components)
+                {
+                    if (c is MonoBehaviour mb) { if (mb._awoken) Call(mb, "OnDestroy"); behaviours.Remove(mb); }
+                    c._destroyed = true;
+                }
+                go.transform.SetParent(null);
                 objects.Remove(go);
             }
-            else if (o is MonoBehaviour mb)
-            {
-                if (mb._awoken && mb.enabled && mb.gameObject._active) Call(mb, "OnDisable");
-                if (mb._awoken) Call(mb, "OnDestroy");
-                behaviours.Remove(mb);
-                mb.gameObject._components.Remove(mb);
-            }
-            else if (o is Component c && !(o is Transform)) c.gameObject._components.Remove(c);
             o._destroyed = true;
         }
 
         // Calls a method by name (any access, declared anywhere in the class chain); false when there is none.
-        internal static bool Call(MonoBehaviour target, string name, object arg = null, bool passArg = false)
+        internal static bool Call(MonoBehaviour target, string name, object arg = null)
         {
             Type type = target.GetType();
             if (!_methods.TryGetValue((type, name), out MethodInfo m))
@@ -158,12 +144,7 @@ namespace UnityEngine
                 _methods[(type, name)] = m;
             }
             if (m == null) return false;
-            try
-            {
-                if (m.GetParameters().Length == 0) m.Invoke(target, null);
-                else if (passArg && (arg != null || !m.GetParameters()[0].ParameterType.IsValueType)) m.Invoke(target, new[] { arg });
-                else Debug.LogError("Failed to call function " + name + " of class " + type.Name + ": it requires 1 parameter");
-            }
+            try { m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             return true;
         }
@@ -174,7 +155,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
-        public static float unscaledTime => time;
         public static float realtimeSinceStartup => time;
     }
 }
@@ -183,7 +163,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        // Destroys the objects not kept by DontDestroyOnLoad, then builds what the host registered for the scene.
+        // Destroys what DontDestroyOnLoad did not keep, then builds the host's objects for the scene.
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
     }
 }

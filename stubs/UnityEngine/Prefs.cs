@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs and JsonUtility: prefs kept as JSON in <persistentDataPath>/prefs.json; JsonUtility's field rules over Newtonsoft.Json.
+// Stand-in for Unity's PlayerPrefs (JSON in <persistentDataPath>/prefs.json) and JsonUtility (Unity's field rules over Newtonsoft.Json).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,7 +26,7 @@ namespace UnityEngine
                 _data = new Dictionary<string, object>();
                 if (File.Exists(file))
                     foreach (var p in JObject.Parse(File.ReadAllText(file)).Properties())
-                        _data[p.Name] = p.Value.Type == JTokenType.Integer ? (int)p.Value : p.Value.Type == JTokenType.Float ? (float)p.Value : (object)(string)p.Value;
+                        _data[p.Name] = p.Value.Type == JTokenType.Integer ? (int)p.Value : (object)(string)p.Value;
                 return _data;
             }
         }
@@ -35,15 +35,12 @@ namespace UnityEngine
         static void Set(string key, object value) { Data[key] = value; Save(); }
 
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0) => Get(key, defaultValue);
         public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static bool HasKey(string key) => Data.ContainsKey(key);
         public static void DeleteKey(string key) { if (Data.Remove(key)) Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
-        public static void Save() { string json = JsonConvert.SerializeObject(Data, Formatting.Indented); File.WriteAllText(_file, json); }
+        static void Save() => File.WriteAllText(_file, JsonConvert.SerializeObject(Data, Formatting.Indented));
     }
 
     public static class JsonUtility
@@ -54,15 +51,12 @@ namespace UnityEngine
             ObjectCreationHandling = ObjectCreationHandling.Replace,
         };
 
-        public static string ToJson(object obj, bool prettyPrint = false) =>
-            obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, _settings);
+        public static string ToJson(object obj) => obj == null ? "" : JsonConvert.SerializeObject(obj, _settings);
 
-        public static T FromJson<T>(string json) => FromJson(json, typeof(T)) is T t ? t : default;
-
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrEmpty(json)) return null;
-            object obj = Activator.CreateInstance(type, true);
+            if (string.IsNullOrEmpty(json)) return default;
+            var obj = (T)Activator.CreateInstance(typeof(T), true);
             FromJsonOverwrite(json, obj);
             return obj;
         }

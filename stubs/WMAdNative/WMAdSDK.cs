@@ -7,7 +7,7 @@ namespace WMAdNative
 {
     public static class WMAdSDK
     {
-        public static string appId { get; private set; }
+        static string _appId;
 
         /// <summary>Stand-in switch a test may set: every request then answers "no fill".</summary>
         public static bool noFill;
@@ -20,13 +20,13 @@ namespace WMAdNative
 
         public static void Init(string id)
         {
-            appId = id;
+            _appId = id;
         }
 
         /// <summary>Why a request can't be served now, or null.</summary>
         internal static string Unserved
         {
-            get { return appId == null ? "sdk not initialised" : noFill ? "no fill" : null; }
+            get { return _appId == null ? "sdk not initialised" : noFill ? "no fill" : null; }
         }
 
         /// <summary>The native side answers from its own thread: the answer arrives on a later frame.</summary>
@@ -113,43 +113,35 @@ namespace WMAdNative
     /// </summary>
     public class NativeAd
     {
-        public string slotId { get; private set; }
+        readonly string _slotId;
 
-        /// <summary>The slot's render setting on the network; a test may change it.</summary>
+        /// <summary>The slot's render setting on the network.</summary>
         public bool isExpress = true;
 
-        /// <summary>Where the SDK draws it (dp, from the top-left), and the game's view it is bound to.</summary>
-        public RectInt rect { get; private set; }
-        public GameObject view { get; private set; }
-        public bool destroyed { get; private set; }
+        NativeAd(string slotId) { _slotId = slotId; }
 
         /// <summary>A loaded unit, or null when the request can't be served.</summary>
         public static NativeAd Request(string slotId)
         {
             string error = WMAdSDK.Unserved;
-            if (error == null) return new NativeAd { slotId = slotId };
+            if (error == null) return new NativeAd(slotId);
             Debug.Log("[ad] native " + slotId + " failed: " + error);
             return null;
         }
 
         public void ShowAt(int x, int y, int width, int height, int style)
         {
-            rect = new RectInt(x, y, width, height);
-            WMAdSDK.shown.Add(slotId);
-            Debug.Log(string.Format("[ad] native {0} at {1},{2} {3}x{4} style {5}", slotId, x, y, width, height, style));
+            WMAdSDK.shown.Add(_slotId);
+            Debug.Log(string.Format("[ad] native {0} at {1},{2} {3}x{4} style {5}", _slotId, x, y, width, height, style));
         }
 
         public void RegisterView(GameObject go)
         {
-            view = go;
-            WMAdSDK.shown.Add(slotId);
-            Debug.Log("[ad] native " + slotId + " in " + go.name);
+            WMAdSDK.shown.Add(_slotId);
+            Debug.Log("[ad] native " + _slotId + " in " + go.name);
         }
 
-        public void Destroy()
-        {
-            destroyed = true;
-            view = null;
-        }
+        /// <summary>The native side frees the unit; nothing is held here.</summary>
+        public void Destroy() { }
     }
 }

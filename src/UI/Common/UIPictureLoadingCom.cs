@@ -18,7 +18,7 @@ namespace UI.Common
 
 		public static UIPictureLoadingCom CreateInstance()
 		{
-			return (UIPictureLoadingCom)UIPackage.CreateObject("Lobby", "PictureLoadingCom");
+			return (UIPictureLoadingCom)UIPackage.CreateObject("Common", "PictureLoadingCom");
 		}
 
 		public override void ConstructFromXML(XML xml)
@@ -32,9 +32,7 @@ namespace UI.Common
 		private int _id;
 
 		/// <summary>
-		/// State 0 while loading, 1 once shown. A fresh download is marked loaded (silently when
-		/// silence is set, so no deferred join hears it) before callee runs. Only the latest call's
-		/// picture is shown; a failed download stays in the loading state.
+		/// State 0 while loading, 1 once shown; only the latest call's picture is shown.
 		/// </summary>
 		public void AsyncShow(string file, int id, bool silence, Action callee)
 		{

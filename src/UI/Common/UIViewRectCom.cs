@@ -16,7 +16,7 @@ namespace UI.Common
 
         public static UIViewRectCom CreateInstance()
         {
-            return (UIViewRectCom)UIPackage.CreateObject("Lobby", "ViewRectCom");
+            return (UIViewRectCom)UIPackage.CreateObject("Common", "ViewRectCom");
         }
 
         public Rect rectViewPort

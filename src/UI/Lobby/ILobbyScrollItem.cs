@@ -1,4 +1,3 @@
-using FairyGUI;
 using UnityEngine;
 
 namespace UI.Lobby
@@ -8,7 +7,6 @@ namespace UI.Lobby
     /// </summary>
     public interface ILobbyScrollItem
     {
-        GObject obj { get; }
         Rect rectViewPort { get; }
         int themeId { get; }
     }

@@ -19,11 +19,6 @@ namespace UI.Lobby
         private IWrapperItem _item;
         private calleeFetchItemInst _fetchItem;
 
-        public static UIItemWrapper CreateInstance()
-        {
-            return (UIItemWrapper)UIPackage.CreateObject("Common", "ItemWrapper");
-        }
-
         /// <summary>
         /// After sec seconds the item is fetched (once), added as child and told so.
         /// </summary>

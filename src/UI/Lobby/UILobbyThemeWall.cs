@@ -1,6 +1,5 @@
 /** This is an automatically generated class by FairyGUI. Please do not modify it. **/
 
-using System.Collections.Generic;
 using FairyGUI;
 using FairyGUI.Utils;
 

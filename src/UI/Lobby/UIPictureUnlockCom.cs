@@ -15,7 +15,6 @@ namespace UI.Lobby
 		public Controller ctrlEnough;
 		public GRichTextField lblTips;
 		public GTextField lblCoin;
-		public GRichTextField lblShort;
 		public GButton btnConfirm;
 		public GGraph gpAd;
 		public const string URL = "ui://37b09f24jnunlck";
@@ -32,7 +31,6 @@ namespace UI.Lobby
 			ctrlEnough = GetController("ctrlEnough");
 			lblTips = (GRichTextField)GetChild("lblTips");
 			lblCoin = (GTextField)GetChild("lblCoin");
-			lblShort = (GRichTextField)GetChild("lblShort");
 			btnConfirm = (GButton)GetChild("btnConfirm");
 			gpAd = (GGraph)GetChild("gpAd");
 		}
@@ -63,8 +61,7 @@ namespace UI.Lobby
 			int coin = GameModel.inst.coin;
 			lblCoin.text = string.Format(GameText.TIPS_12, coin);
 			ctrlEnough.selectedIndex = Enough ? 0 : 1;
-			lblTips.text = Enough ? string.Format(GameText.TIPS_11, cost) : string.Format(GameText.TIPS_13, cost - coin);
-			lblShort.text = Enough ? string.Empty : string.Format(GameText.TIPS_23, cost - coin);
+			lblTips.text = Enough ? string.Format(GameText.TIPS_11, cost) : string.Format(GameText.TIPS_23, cost - coin);
 
 			if (_adItem == null && !IAPManager.inst.isNoAd)
 			{

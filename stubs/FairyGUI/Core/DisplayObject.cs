@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace FairyGUI
 {
-    /// <summary>The engine object behind a GObject; cachedTransform.position is its global position (y up, one unit per pixel).</summary>
+    /// <summary>The engine object behind a GObject, at its global position (y up, one unit per pixel).</summary>
     public class DisplayObject
     {
         public GameObject gameObject { get; protected set; }
@@ -19,15 +19,15 @@ namespace FairyGUI
     /// <summary>Holds an engine object (an effect, a native ad canvas) inside a GGraph.</summary>
     public class GoWrapper : DisplayObject
     {
-        public GoWrapper(GameObject go) : base("GoWrapper") { wrapTarget = go; }
+        GameObject _target;
 
-        public GameObject wrapTarget { get; private set; }
+        public GoWrapper(GameObject go) : base("GoWrapper") { _target = go; }
 
         /// <summary>Destroys the wrapped object.</summary>
         public override void Dispose()
         {
-            if (wrapTarget) Object.Destroy(wrapTarget);
-            wrapTarget = null;
+            if (_target) Object.Destroy(_target);
+            _target = null;
         }
     }
 
@@ -43,15 +43,9 @@ namespace FairyGUI
         public NAudioClip(AudioClip clip) { nativeClip = clip; }
     }
 
-    public interface IFilter
-    {
-        void Dispose();
-    }
-
-    public class BlurFilter : IFilter
+    public class BlurFilter
     {
         public float blurSize = 1f;
-        public void Dispose() { }
     }
 
     public static class UIConfig
@@ -60,13 +54,7 @@ namespace FairyGUI
         public static NAudioClip buttonSound;
     }
 
-    public enum AutoSizeType { None, Both, Height, Shrink }
+    public enum AutoSizeType { None, Both, Height }
 
-    public enum EaseType
-    {
-        Linear, SineIn, SineOut, SineInOut, QuadIn, QuadOut, QuadInOut, CubicIn, CubicOut, CubicInOut,
-        QuartIn, QuartOut, QuartInOut, QuintIn, QuintOut, QuintInOut, ExpoIn, ExpoOut, ExpoInOut,
-        CircIn, CircOut, CircInOut, ElasticIn, ElasticOut, ElasticInOut, BackIn, BackOut, BackInOut,
-        BounceIn, BounceOut, BounceInOut, Custom
-    }
+    public enum EaseType { Linear, SineIn, SineOut, SineInOut, QuadIn, QuadOut, QuadInOut }
 }

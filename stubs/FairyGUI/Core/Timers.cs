@@ -25,24 +25,17 @@ namespace FairyGUI
 
         Timers() { Engine.onFrame += Update; }
 
-        /// <summary>Calls back every interval seconds, repeat times (0 = until removed). Adding a callback again restarts it.</summary>
+        /// <summary>Calls back every interval seconds, repeat times (0 = until removed); adding again restarts.</summary>
         public void Add(float interval, int repeat, TimerCallback callback, object callbackParam = null)
         {
             if (callback == null) return;
-            Anymous_T t;
-            if (_items.TryGetValue(callback, out t)) t.deleted = true;
+            if (_items.TryGetValue(callback, out Anymous_T t)) t.deleted = true;
             _items[callback] = new Anymous_T { interval = interval, repeat = repeat, callback = callback, param = callbackParam };
         }
 
-        /// <summary>Calls back once, on the next frame.</summary>
-        public void CallLater(TimerCallback callback, object callbackParam = null) => Add(0.001f, 1, callback, callbackParam);
-
-        public bool Exists(TimerCallback callback) => callback != null && _items.ContainsKey(callback);
-
         public void Remove(TimerCallback callback)
         {
-            Anymous_T t;
-            if (callback == null || !_items.TryGetValue(callback, out t)) return;
+            if (callback == null || !_items.TryGetValue(callback, out Anymous_T t)) return;
             t.deleted = true;
             _items.Remove(callback);
         }

@@ -1,4 +1,4 @@
-// Stand-in for FairyGUI's event system (EventListener, EventContext, InputEvent, the callbacks) and for its Stage, reduced to the touch position.
+// Stand-in for FairyGUI's events (EventListener, EventContext, InputEvent) and its Stage, reduced to the touch position.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,13 +10,9 @@ namespace FairyGUI
     public class EventContext
     {
         public object sender { get; internal set; }
-        public string type { get; internal set; }
         public object data;
         /// <summary>The touch behind the event, at Stage.inst.touchPosition when it was raised.</summary>
         public InputEvent inputEvent { get; } = new InputEvent { position = Stage.inst.touchPosition };
-        internal bool _stopsPropagation;
-
-        public void StopPropagation() { _stopsPropagation = true; }
     }
 
     public class InputEvent
@@ -24,65 +20,46 @@ namespace FairyGUI
         public Vector2 position { get; internal set; }
     }
 
-    /// <summary>Stand-in stage: holds the touch position that the host simulates (GRoot coordinates).</summary>
+    /// <summary>Holds the touch position that the host simulates (GRoot coordinates).</summary>
     public class Stage
     {
         public static Stage inst { get; } = new Stage();
         public Vector2 touchPosition { get; set; }
     }
 
-    /// <summary>
-    /// Callbacks of one event type on one owner. Call runs them on the owner only; BubbleCall then
-    /// runs the same event on each parent up to the root, like a real tap.
-    /// </summary>
+    /// <summary>Callbacks of one event on one owner; BubbleCall also runs them on each parent, like a tap.</summary>
     public class EventListener
     {
         readonly List<object> _callbacks = new List<object>();
-
-        public object owner { get; }
-        public string type { get; }
+        readonly object _owner;
+        readonly string _type;
 
         public EventListener(object owner, string type)
         {
-            this.owner = owner;
-            this.type = type;
+            _owner = owner;
+            _type = type;
         }
-
-        public bool isEmpty => _callbacks.Count == 0;
 
         public void Add(EventCallback0 callback) { if (callback != null && !_callbacks.Contains(callback)) _callbacks.Add(callback); }
         public void Add(EventCallback1 callback) { if (callback != null && !_callbacks.Contains(callback)) _callbacks.Add(callback); }
         public void Remove(EventCallback0 callback) { _callbacks.Remove(callback); }
         public void Remove(EventCallback1 callback) { _callbacks.Remove(callback); }
 
-        public void Clear() { _callbacks.Clear(); }
+        /// <summary>Runs the callbacks with a context whose sender is the owner.</summary>
+        public void Call(object data = null) { Dispatch(new EventContext { sender = _owner, data = data }); }
 
-        public bool Call() => Call(null);
-
-        /// <summary>Runs the callbacks with a context whose sender is the owner; true when propagation was stopped.</summary>
-        public bool Call(object data)
+        public void BubbleCall()
         {
-            var context = new EventContext { sender = owner, type = type, data = data };
-            Dispatch(context);
-            return context._stopsPropagation;
-        }
-
-        public bool BubbleCall() => BubbleCall(null);
-
-        public bool BubbleCall(object data)
-        {
-            var context = new EventContext { type = type, data = data };
-            for (GObject obj = owner as GObject; obj != null && !context._stopsPropagation; obj = obj.parent)
+            var context = new EventContext();
+            for (GObject obj = _owner as GObject; obj != null; obj = obj.parent)
             {
                 context.sender = obj;
-                obj.GetListener(type)?.Dispatch(context);
+                obj.GetListener(_type)?.Dispatch(context);
             }
-            return context._stopsPropagation;
         }
 
         internal void Dispatch(EventContext context)
         {
-            if (_callbacks.Count == 0) return;
             foreach (object cb in _callbacks.ToArray())
             {
                 if (!_callbacks.Contains(cb)) continue;

@@ -1,26 +1,24 @@
-// Stand-in for FairyGUI's Controller: a page index (pages named by index); setting selectedIndex fires onChanged.
+// Stand-in for FairyGUI's Controller: a page index; setting selectedIndex fires onChanged.
 using System;
 
 namespace FairyGUI
 {
     public class Controller
     {
-        readonly int _pageCount;
         int _selectedIndex;
         EventListener _onChanged;
 
         public string name;
-        public GComponent parent { get; internal set; }
 
         public Controller(string name, int pageCount)
         {
             this.name = name;
-            _pageCount = pageCount;
+            this.pageCount = pageCount;
         }
 
         public EventListener onChanged => _onChanged ??= new EventListener(this, "onChanged");
 
-        public int pageCount => _pageCount;
+        public int pageCount { get; }
 
         public int selectedIndex
         {
@@ -36,15 +34,8 @@ namespace FairyGUI
         /// <summary>Changes the page without firing onChanged.</summary>
         public void SetSelectedIndex(int value)
         {
-            if (value < -1 || value >= _pageCount) throw new Exception("Invalid selected index: " + value + " (" + name + ")");
+            if (value < -1 || value >= pageCount) throw new Exception("Invalid index " + value + " of " + name);
             _selectedIndex = value;
-        }
-
-        /// <summary>Pages are named by their index.</summary>
-        public string selectedPage
-        {
-            get => _selectedIndex >= 0 ? _selectedIndex.ToString() : null;
-            set => selectedIndex = int.Parse(value);
         }
     }
 }

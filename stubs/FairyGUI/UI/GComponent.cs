@@ -26,18 +26,15 @@ namespace FairyGUI
 
         public void SetChildIndex(GObject child, int index)
         {
-            int old = _children.IndexOf(child);
-            if (old < 0) throw new ArgumentException("Not a child of this container");
-            _children.RemoveAt(old);
+            _children.Remove(child);
             _children.Insert(Math.Max(0, Math.Min(index, _children.Count)), child);
         }
 
         public GObject AddChild(GObject child) => AddChildAt(child, _children.Count);
 
-        /// <summary>Adds (or moves) the child; it gets onAddedToStage when this component is on stage.</summary>
+        /// <summary>Adds (or moves) the child; onAddedToStage fires when on stage.</summary>
         public virtual GObject AddChildAt(GObject child, int index)
         {
-            if (index < 0 || index > _children.Count) throw new ArgumentOutOfRangeException(nameof(index));
             if (child.parent == this)
             {
                 SetChildIndex(child, index);
@@ -46,7 +43,7 @@ namespace FairyGUI
             child.RemoveFromParent();
             _children.Insert(index, child);
             child.parent = this;
-            if (onStage) child.BroadcastStage(true);
+            if (onStage) child.BroadcastAdded();
             return child;
         }
 
@@ -57,19 +54,14 @@ namespace FairyGUI
             return child;
         }
 
-        /// <summary>Removes the child; it gets onRemovedFromStage when this component was on stage.</summary>
         public virtual GObject RemoveChildAt(int index, bool dispose = false)
         {
             GObject child = _children[index];
-            bool wasOnStage = onStage;
             _children.RemoveAt(index);
             child.parent = null;
-            if (wasOnStage) child.BroadcastStage(false);
             if (dispose) child.Dispose();
             return child;
         }
-
-        public void RemoveChildren() => RemoveChildren(0, -1, false);
 
         public void RemoveChildren(int beginIndex, int endIndex, bool dispose)
         {
@@ -82,19 +74,14 @@ namespace FairyGUI
         public List<Controller> Controllers => _controllers;
         public Controller GetController(string name) => _controllers.Find(c => c.name == name);
 
-        public void AddController(Controller controller)
-        {
-            controller.parent = this;
-            _controllers.Add(controller);
-        }
+        internal void AddController(Controller controller) => _controllers.Add(controller);
 
-        public List<Transition> Transitions => _transitions;
         public Transition GetTransition(string name) => _transitions.Find(t => t.name == name);
         internal void AddTransition(Transition transition) => _transitions.Add(transition);
         #endregion
 
         #region Construction
-        /// <summary>Builds controllers, children and transitions from the package view, then calls ConstructFromXML.</summary>
+        /// <summary>Builds the package view, then calls ConstructFromXML.</summary>
         public override void ConstructFromResource()
         {
             if (packageItem == null) return;
@@ -105,7 +92,7 @@ namespace FairyGUI
         /// <summary>Generated classes bind their children here.</summary>
         public virtual void ConstructFromXML(XML xml) { }
 
-        /// <summary>Layout bounds of the children (for scroll panes and fitting).</summary>
+        /// <summary>Bottom of the lowest child.</summary>
         internal float ContentHeight()
         {
             float h = 0;
@@ -113,17 +100,10 @@ namespace FairyGUI
             return h;
         }
 
-        internal float ContentWidth()
-        {
-            float w = 0;
-            foreach (GObject c in _children) w = Math.Max(w, c.x + c.width);
-            return w;
-        }
-
         public override void Dispose()
         {
             if (isDisposed) return;
-            foreach (Transition t in _transitions) t.Stop(false, false);
+            foreach (Transition t in _transitions) t.Stop(false);
             base.Dispose();
             for (int i = _children.Count - 1; i >= 0; i--)
             {

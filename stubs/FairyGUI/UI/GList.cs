@@ -11,11 +11,9 @@ namespace FairyGUI
     public class GList : GComponent
     {
         readonly List<GObject> _pool = new List<GObject>();
-        readonly EventCallback1 _itemClick;
         int _selectedIndex = -1;
         bool _layoutSuspended;
 
-        /// <summary>URL of the item component that numItems and AddItemFromPool create.</summary>
         public string defaultItem;
         public ListItemRenderer itemRenderer;
         public ListLayoutType layout = ListLayoutType.SingleColumn;
@@ -24,19 +22,16 @@ namespace FairyGUI
         public GList()
         {
             scrollPane = new ScrollPane(this);
-            _itemClick = OnClickItem;
         }
 
-        /// <summary>Fired when an item is clicked, with context.data = the item.</summary>
+        /// <summary>An item was clicked; context.data is the item.</summary>
         public EventListener onClickItem => Listener("onClickItem");
 
-        public bool isVirtual { get; private set; }
-
         /// <summary>Every item is still created, so item and child indexes stay equal.</summary>
-        public void SetVirtual() { isVirtual = true; }
+        public void SetVirtual() { }
 
         #region Items
-        /// <summary>Adds or pools items until there are value of them, then renders each through itemRenderer.</summary>
+        /// <summary>Adds or pools items until there are value of them, then renders each.</summary>
         public int numItems
         {
             get => _children.Count;
@@ -46,7 +41,7 @@ namespace FairyGUI
                 try
                 {
                     for (int i = _children.Count; i < value; i++) AddItemFromPool();
-                    if (value < _children.Count) RemoveChildrenToPool(value, -1);
+                    if (value < _children.Count) RemoveChildrenToPool(value);
                     if (itemRenderer != null)
                         for (int i = 0; i < value; i++) itemRenderer(i, _children[i]);
                 }
@@ -55,40 +50,30 @@ namespace FairyGUI
             }
         }
 
-        public GObject GetFromPool(string url)
+        /// <summary>Adds a defaultItem, reusing a pooled one.</summary>
+        public GObject AddItemFromPool()
         {
-            if (string.IsNullOrEmpty(url)) url = defaultItem;
-            if (string.IsNullOrEmpty(url)) return null;
-            GObject obj = _pool.FindLast(o => o.resourceURL == url && !o.isDisposed);
-            if (obj == null) return UIPackage.CreateObjectFromURL(url);
-            _pool.Remove(obj);
-            return obj;
-        }
-
-        public GObject AddItemFromPool(string url = null)
-        {
-            GObject obj = GetFromPool(url);
-            if (obj == null) throw new Exception("GList " + name + ": no item for url '" + (url ?? defaultItem) + "'");
+            GObject obj = _pool.FindLast(o => o.resourceURL == defaultItem && !o.isDisposed);
+            if (obj == null) obj = UIPackage.CreateObjectFromURL(defaultItem);
+            else _pool.Remove(obj);
             return AddChild(obj);
         }
 
-        public void RemoveChildToPool(GObject child)
+        /// <summary>Removes the items from index on, pooling them.</summary>
+        public void RemoveChildrenToPool(int beginIndex = 0)
         {
-            RemoveChild(child);
-            if (child.resourceURL != null) _pool.Add(child);
-        }
-
-        public void RemoveChildrenToPool(int beginIndex = 0, int endIndex = -1)
-        {
-            if (endIndex < 0 || endIndex >= _children.Count) endIndex = _children.Count - 1;
-            for (int i = beginIndex; i <= endIndex; i++) RemoveChildToPool(_children[beginIndex]);
+            while (_children.Count > beginIndex)
+            {
+                GObject child = RemoveChildAt(beginIndex);
+                if (child.resourceURL != null) _pool.Add(child);
+            }
         }
 
         public override GObject AddChildAt(GObject child, int index)
         {
             base.AddChildAt(child, index);
             if (child is GButton button) button.selected = false;
-            child.onClick.Add(_itemClick);
+            child.onClick.Add(OnClickItem);
             Layout();
             return child;
         }
@@ -96,15 +81,13 @@ namespace FairyGUI
         public override GObject RemoveChildAt(int index, bool dispose = false)
         {
             GObject child = _children[index];
-            child.GetListener("onClick")?.Remove(_itemClick);
+            child.GetListener("onClick")?.Remove(OnClickItem);
             if (index == _selectedIndex) _selectedIndex = -1;
             else if (index < _selectedIndex) _selectedIndex--;
             base.RemoveChildAt(index, dispose);
             Layout();
             return child;
         }
-
-        public int ChildIndexToItemIndex(int index) => index;
 
         public override void Dispose()
         {
@@ -137,14 +120,13 @@ namespace FairyGUI
 
         #region Layout
         /// <summary>Sets the list's height (width for a row) to show the first itemCount items.</summary>
-        public void ResizeToFit(int itemCount, int minSize = 0)
+        public void ResizeToFit(int itemCount)
         {
             Layout();
             bool row = layout == ListLayoutType.SingleRow;
             float size = 0;
             for (int i = 0; i < itemCount && i < _children.Count; i++)
                 size = Math.Max(size, row ? _children[i].x + _children[i].width : _children[i].y + _children[i].height);
-            size = Math.Max(size, minSize);
             if (row) width = size;
             else height = size;
         }
@@ -185,7 +167,7 @@ namespace FairyGUI
                         break;
                 }
             }
-            scrollPane.ScrollTo(scrollPane.posX, scrollPane.posY);
+            scrollPane.ScrollTo(scrollPane.posY);
         }
         #endregion
     }

@@ -7,38 +7,33 @@ namespace FairyGUI
     public class GObject
     {
         public string name = "";
-        public object data;
         public PackageItem packageItem;
 
         float _width, _height;
         string _text = "", _icon;
         DisplayObject _displayObject;
-        Dictionary<string, EventListener> _listeners;
+        readonly Dictionary<string, EventListener> _listeners = new Dictionary<string, EventListener>();
 
         public GComponent parent { get; internal set; }
         public bool isDisposed { get; private set; }
         public bool touchable = true;
-        public bool grayed;
         public float alpha = 1;
         public float pivotX, pivotY;
         public bool visible { get; set; } = true;
         public float scaleX { get; set; } = 1;
         public float scaleY { get; set; } = 1;
-        public IFilter filter;
+        public BlurFilter filter;
 
         #region Events
         internal EventListener GetListener(string type)
         {
-            EventListener l = null;
-            _listeners?.TryGetValue(type, out l);
+            _listeners.TryGetValue(type, out EventListener l);
             return l;
         }
 
         internal EventListener Listener(string type)
         {
-            if (_listeners == null) _listeners = new Dictionary<string, EventListener>();
-            EventListener l;
-            if (!_listeners.TryGetValue(type, out l)) _listeners[type] = l = new EventListener(this, type);
+            if (!_listeners.TryGetValue(type, out EventListener l)) _listeners[type] = l = new EventListener(this, type);
             return l;
         }
 
@@ -46,7 +41,6 @@ namespace FairyGUI
         public EventListener onTouchBegin => Listener("onTouchBegin");
         public EventListener onTouchEnd => Listener("onTouchEnd");
         public EventListener onAddedToStage => Listener("onAddedToStage");
-        public EventListener onRemovedFromStage => Listener("onRemovedFromStage");
         public EventListener onSizeChanged => Listener("onSizeChanged");
         #endregion
 
@@ -58,9 +52,8 @@ namespace FairyGUI
 
         public float width { get => _width; set => SetSize(value, _height); }
         public float height { get => _height; set => SetSize(_width, value); }
-        public Vector2 size { get => new Vector2(_width, _height); set => SetSize(value.x, value.y); }
 
-        public virtual void SetSize(float wv, float hv, bool ignorePivot = false)
+        public void SetSize(float wv, float hv)
         {
             if (_width == wv && _height == hv) return;
             _width = wv;
@@ -71,14 +64,7 @@ namespace FairyGUI
 
         public void SetScale(float sx, float sy) { scaleX = sx; scaleY = sy; }
 
-        public void SetPivot(float xv, float yv, bool asAnchor = false) { pivotX = xv; pivotY = yv; }
-
-        /// <summary>Centers in the parent (or the root when it has none).</summary>
-        public void Center(bool restraint = false)
-        {
-            GComponent r = parent ?? GRoot.inst;
-            SetXY((int)((r.width - width) / 2), (int)((r.height - height) / 2));
-        }
+        public void SetPivot(float xv, float yv) { pivotX = xv; pivotY = yv; }
 
         /// <summary>Local point to GRoot coordinates: each ancestor adds its position and subtracts its scroll.</summary>
         public Vector2 LocalToGlobal(Vector2 pt)
@@ -86,7 +72,7 @@ namespace FairyGUI
             for (GObject o = this; o != null && !(o is GRoot); o = o.parent)
             {
                 pt = new Vector2(o.x + pt.x * o.scaleX, o.y + pt.y * o.scaleY);
-                if (o.parent?.scrollPane != null) pt -= new Vector2(o.parent.scrollPane.posX, o.parent.scrollPane.posY);
+                if (o.parent?.scrollPane != null) pt.y -= o.parent.scrollPane.posY;
             }
             return pt;
         }
@@ -105,17 +91,9 @@ namespace FairyGUI
 
         public GRoot root => GRoot.inst;
 
-        public bool onStage
-        {
-            get
-            {
-                GObject o = this;
-                while (o.parent != null) o = o.parent;
-                return o == GRoot.inst;
-            }
-        }
+        public bool onStage => parent != null ? parent.onStage : this == GRoot.inst;
 
-        /// <summary>The engine object standing for this node; its transform follows the global position.</summary>
+        /// <summary>The engine object for this node, placed at its global position.</summary>
         public DisplayObject displayObject
         {
             get
@@ -134,10 +112,6 @@ namespace FairyGUI
         public string resourceURL => packageItem != null ? "ui://" + packageItem.owner.id + packageItem.id : null;
 
         public GComponent asCom => this as GComponent;
-        public GButton asButton => this as GButton;
-        public GList asList => this as GList;
-        public GTextField asTextField => this as GTextField;
-        public GLoader asLoader => this as GLoader;
         #endregion
 
         #region Lifecycle
@@ -145,14 +119,13 @@ namespace FairyGUI
 
         public void RemoveFromParent() { parent?.RemoveChild(this); }
 
-        /// <summary>Removes from the parent and drops the listeners; a component also disposes its children.</summary>
+        /// <summary>Removes from the parent and drops the listeners.</summary>
         public virtual void Dispose()
         {
             if (isDisposed) return;
             isDisposed = true;
             RemoveFromParent();
-            _listeners = null;
-            filter?.Dispose();
+            _listeners.Clear();
             if (_displayObject != null)
             {
                 _displayObject.Dispose();
@@ -160,12 +133,12 @@ namespace FairyGUI
             }
         }
 
-        /// <summary>Fires onAddedToStage / onRemovedFromStage on this node and every descendant, parents first.</summary>
-        internal void BroadcastStage(bool added)
+        /// <summary>Fires onAddedToStage on this node and every descendant, parents first.</summary>
+        internal void BroadcastAdded()
         {
             var all = new List<GObject>();
             Collect(all);
-            foreach (GObject o in all) o.GetListener(added ? "onAddedToStage" : "onRemovedFromStage")?.Call();
+            foreach (GObject o in all) o.GetListener("onAddedToStage")?.Call();
         }
 
         void Collect(List<GObject> all)

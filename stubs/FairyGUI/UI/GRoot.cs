@@ -14,7 +14,7 @@ namespace FairyGUI
             SetSize(720, 1280);
         }
 
-        /// <summary>The shade put under the top modal window; clicks on it reach its onClick.</summary>
+        /// <summary>The shade under the top modal window.</summary>
         public GGraph modalLayer
         {
             get
@@ -28,34 +28,18 @@ namespace FairyGUI
             }
         }
 
-        public void ShowWindow(Window win)
-        {
-            AddChild(win);
-            AdjustModalLayer();
-        }
-
-        public void HideWindow(Window win) { win.Hide(); }
-
-        public void HideWindowImmediately(Window win, bool dispose = false)
-        {
-            if (win.parent == this) RemoveChild(win, dispose);
-            else if (dispose) win.Dispose();
-            AdjustModalLayer();
-        }
-
-        public void BringToFront(Window win)
-        {
-            int i = numChildren - 1;
-            if (_modalLayer != null && _modalLayer.parent == this && !win.modal) i = GetChildIndex(_modalLayer) - 1;
-            if (i >= 0 && GetChildIndex(win) < i) SetChildIndex(win, i);
-            AdjustModalLayer();
-        }
-
         public Window GetTopWindow()
         {
             for (int i = numChildren - 1; i >= 0; i--)
                 if (GetChildAt(i) is Window w) return w;
             return null;
+        }
+
+        public override GObject AddChildAt(GObject child, int index)
+        {
+            base.AddChildAt(child, index);
+            if (child is Window) AdjustModalLayer();
+            return child;
         }
 
         public override GObject RemoveChildAt(int index, bool dispose = false)

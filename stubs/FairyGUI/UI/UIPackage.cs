@@ -1,7 +1,8 @@
 // Stand-in for FairyGUI's UIPackage, PackageItem and UIObjectFactory: packages are view files Assets/Resources/UI/<name>.xml.
 // View format: <package id name> holding <component id name extends width height> elements, each with
-// <controller name pages>, <transition name duration> and <child name type src|defaultItem x y width height text icon visible>;
-// a component's URL is "ui://" + package id + component id, type is graph|image|text|richtext|loader|list|button|label|scrollbar|component.
+// <controller name pages>, <transition name duration> and <child name type src|defaultItem x y width height text visible>
+// (lists also layout="row|flow_hz", lineGap, colGap); a component's URL is "ui://" + package id + component id,
+// type is graph|image|text|richtext|loader|list|button|label|component.
 using System;
 using System.Collections.Generic;
 using FairyGUI.Utils;
@@ -16,7 +17,6 @@ namespace FairyGUI
         public string id;
         public string name;
         public XML xml;
-        public string extends;
     }
 
     public class UIPackage
@@ -27,33 +27,28 @@ namespace FairyGUI
         readonly Dictionary<string, PackageItem> _itemsById = new Dictionary<string, PackageItem>();
         readonly Dictionary<string, PackageItem> _itemsByName = new Dictionary<string, PackageItem>();
 
-        public string id { get; private set; }
-        public string name { get; private set; }
-        public string assetPath { get; private set; }
+        internal string id;
+        string _name, _assetPath;
 
         #region Packages
-        /// <summary>Loads "UI/Lobby" from Resources (Assets/Resources/UI/Lobby.xml); adding a package twice returns the first.</summary>
+        /// <summary>Loads e.g. "UI/Lobby" from Resources; adding a package twice returns the first.</summary>
         public static UIPackage AddPackage(string assetPath)
         {
-            UIPackage pkg = _packages.Find(p => p.assetPath == assetPath);
+            UIPackage pkg = _packages.Find(p => p._assetPath == assetPath);
             if (pkg != null) return pkg;
             TextAsset asset = Resources.Load<TextAsset>(assetPath);
             if (asset == null) throw new Exception("UIPackage: package not found: " + assetPath);
             XML xml = new XML(asset.text);
-            pkg = new UIPackage { assetPath = assetPath, id = xml.GetAttribute("id", ""), name = xml.GetAttribute("name") };
+            pkg = new UIPackage { _assetPath = assetPath, id = xml.GetAttribute("id", ""), _name = xml.GetAttribute("name") };
             foreach (XML c in xml.Elements("component"))
             {
-                var item = new PackageItem { owner = pkg, id = c.GetAttribute("id"), name = c.GetAttribute("name"), xml = c, extends = c.GetAttribute("extends", "Component") };
+                var item = new PackageItem { owner = pkg, id = c.GetAttribute("id"), name = c.GetAttribute("name"), xml = c };
                 pkg._itemsById[item.id] = item;
                 pkg._itemsByName[item.name] = item;
             }
             _packages.Add(pkg);
             return pkg;
         }
-
-        public static UIPackage GetByName(string name) => _packages.Find(p => p.name == name);
-
-        public PackageItem GetItemByName(string itemName) => _itemsByName.TryGetValue(itemName, out PackageItem pi) ? pi : null;
 
         /// <summary>Finds the item of "ui://&lt;package id&gt;&lt;item id&gt;".</summary>
         internal static PackageItem GetItemByURL(string url)
@@ -69,26 +64,20 @@ namespace FairyGUI
         #region Creation
         public static GObject CreateObject(string pkgName, string resName)
         {
-            UIPackage pkg = GetByName(pkgName);
+            UIPackage pkg = _packages.Find(p => p._name == pkgName);
             if (pkg == null) throw new Exception("UIPackage: package not added: " + pkgName);
-            return pkg.CreateObject(resName);
-        }
-
-        public GObject CreateObject(string resName)
-        {
-            PackageItem pi = GetItemByName(resName);
-            if (pi == null) throw new Exception("UIPackage: no component " + resName + " in " + name);
+            if (!pkg._itemsByName.TryGetValue(resName, out PackageItem pi)) throw new Exception("UIPackage: no component " + resName + " in " + pkgName);
             return CreateObject(pi);
         }
 
-        public static GObject CreateObjectFromURL(string url)
+        internal static GObject CreateObjectFromURL(string url)
         {
             PackageItem pi = GetItemByURL(url);
             if (pi == null) throw new Exception("UIPackage: no component at " + url);
             return CreateObject(pi);
         }
 
-        /// <summary>Instantiates the item's extension class (or its extends base), names and sizes it, then ConstructFromResource builds it.</summary>
+        /// <summary>Creates the item's extension class (or its extends base) and builds it.</summary>
         internal static GObject CreateObject(PackageItem pi)
         {
             GObject obj = UIObjectFactory.NewObject(pi);
@@ -99,18 +88,16 @@ namespace FairyGUI
             return obj;
         }
 
-        /// <summary>Builds controllers, children (each child's name, geometry, texts; src children created from their component) and transitions, then applies the strings source.</summary>
+        /// <summary>Builds controllers, children and transitions, then applies the strings.</summary>
         internal static void Build(GComponent com, XML xml, PackageItem pi)
         {
-            if (xml.GetAttribute("overflow") == "scroll" && com.scrollPane == null) com.scrollPane = new ScrollPane(com);
             foreach (XML c in xml.Elements("controller"))
                 com.AddController(new Controller(c.GetAttribute("name"), c.GetAttributeInt("pages", 1)));
             foreach (XML c in xml.Elements("child")) com.AddChild(CreateChild(c));
             foreach (XML c in xml.Elements("transition"))
                 com.AddTransition(new Transition(com, c.GetAttribute("name"), c.GetAttributeFloat("duration")));
             if (pi == null) return;
-            Dictionary<string, string> texts;
-            if (_strings.TryGetValue(pi.id, out texts))
+            if (_strings.TryGetValue(pi.id, out Dictionary<string, string> texts))
                 foreach (GObject child in com.GetChildren())
                     if (texts.TryGetValue(child.name, out string t)) child.text = t;
         }
@@ -118,23 +105,19 @@ namespace FairyGUI
         static GObject CreateChild(XML c)
         {
             string src = c.GetAttribute("src");
-            PackageItem pi = src != null ? GetItemByURL(src) : null;
-            if (src != null && pi == null) Debug.LogWarning("UIPackage: unknown src " + src + " for child " + c.GetAttribute("name"));
             GObject obj;
-            if (pi != null) obj = CreateObject(pi);
+            if (src != null) obj = CreateObjectFromURL(src);
             else
             {
                 obj = UIObjectFactory.NewObject(c.GetAttribute("type", "component"));
                 if (obj is GComponent com) Build(com, c, null);
             }
             obj.name = c.GetAttribute("name", "");
-            if (obj is GTextField tf)
-                tf.autoSize = (AutoSizeType)Enum.Parse(typeof(AutoSizeType), c.GetAttribute("autoSize", c.HasAttribute("width") ? "none" : "both"), true);
+            if (obj is GTextField tf) tf.autoSize = c.HasAttribute("width") ? AutoSizeType.None : AutoSizeType.Both;
             if (c.HasAttribute("x") || c.HasAttribute("y")) obj.SetXY(c.GetAttributeFloat("x"), c.GetAttributeFloat("y"));
             if (c.HasAttribute("width") || c.HasAttribute("height")) obj.SetSize(c.GetAttributeFloat("width", obj.width), c.GetAttributeFloat("height", obj.height));
             if (c.HasAttribute("text")) obj.text = c.GetAttribute("text");
-            if (c.HasAttribute("icon")) obj.icon = c.GetAttribute("icon");
-            if (c.HasAttribute("visible")) obj.visible = c.GetAttributeBool("visible", true);
+            if (c.HasAttribute("visible")) obj.visible = c.GetAttribute("visible") != "false";
             if (obj is GList list)
             {
                 list.defaultItem = c.GetAttribute("defaultItem");
@@ -151,7 +134,7 @@ namespace FairyGUI
         #endregion
 
         #region Strings
-        /// <summary>Keeps the translated texts: &lt;string name="componentId-childName"&gt;text&lt;/string&gt;, applied to those children when created.</summary>
+        /// <summary>&lt;string name="componentId-childName"&gt;text&lt;/string&gt;, applied when the component is built.</summary>
         public static void SetStringsSource(XML source)
         {
             _strings.Clear();
@@ -175,14 +158,12 @@ namespace FairyGUI
         /// <summary>Components of this URL are created as the given GComponent subclass.</summary>
         public static void SetPackageItemExtension(string url, Type type)
         {
-            if (!typeof(GComponent).IsAssignableFrom(type)) throw new ArgumentException(type + " is not a GComponent");
             _extensions[url] = type;
         }
 
         internal static GObject NewObject(PackageItem pi)
         {
-            Type type;
-            return _extensions.TryGetValue("ui://" + pi.owner.id + pi.id, out type) ? (GObject)Activator.CreateInstance(type) : NewObject(pi.extends);
+            return _extensions.TryGetValue("ui://" + pi.owner.id + pi.id, out Type type) ? (GObject)Activator.CreateInstance(type) : NewObject(pi.xml.GetAttribute("extends", "Component"));
         }
 
         /// <summary>The base object of a view kind (child type or component extends).</summary>
@@ -198,7 +179,6 @@ namespace FairyGUI
                 case "list": return new GList();
                 case "button": return new GButton();
                 case "label": return new GLabel();
-                case "scrollbar": return new GScrollBar();
                 case "component": return new GComponent();
                 default: throw new Exception("UIObjectFactory: unknown kind " + kind);
             }

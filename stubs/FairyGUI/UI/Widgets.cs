@@ -1,4 +1,4 @@
-// Stand-in for FairyGUI's basic widgets (GTextField, GRichTextField, GButton, GLabel, GImage, GLoader, GGraph, GScrollBar): state only, no drawing.
+// Stand-in for FairyGUI's basic widgets (text fields, labels, buttons, images, loaders, graphs): state only, no drawing.
 using System;
 using UnityEngine;
 
@@ -10,16 +10,14 @@ namespace FairyGUI
         bool _singleLine;
 
         public bool UBBEnabled;
-        public Color color = Color.black;
-        public int fontSize = 12;
-        const int lineSpacing = 3;
+        const int fontSize = 12, lineSpacing = 3;
 
         public override string text { get => base.text; set { base.text = value; UpdateSize(); } }
         public AutoSizeType autoSize { get => _autoSize; set { _autoSize = value; UpdateSize(); } }
         public bool singleLine { get => _singleLine; set { _singleLine = value; UpdateSize(); } }
 
-        /// <summary>Estimated from the text: average glyph width 0.6 of the font size, wrapping at the width unless single-line or auto-sized in both directions.</summary>
-        public float textWidth
+        /// <summary>Estimated: glyphs 0.6 of the font size wide, wrapping at the width unless single-line or auto-sized.</summary>
+        float textWidth
         {
             get
             {
@@ -70,46 +68,42 @@ namespace FairyGUI
     /// <summary>A shape; can hold a native engine object through a GoWrapper.</summary>
     public class GGraph : GObject
     {
-        public DisplayObject nativeObject { get; private set; }
+        DisplayObject _nativeObject;
 
         public void SetNativeObject(DisplayObject obj)
         {
-            if (nativeObject != null && nativeObject != obj) nativeObject.Dispose();
-            nativeObject = obj;
+            if (_nativeObject != null && _nativeObject != obj) _nativeObject.Dispose();
+            _nativeObject = obj;
         }
 
         public override void Dispose()
         {
-            nativeObject?.Dispose();
-            nativeObject = null;
+            _nativeObject?.Dispose();
+            _nativeObject = null;
             base.Dispose();
         }
     }
 
-    /// <summary>Title and icon are kept here and shown by the "title" and "icon" children when the view has them.</summary>
+    /// <summary>Text and icon are shown by the "title" and "icon" children when the view has them.</summary>
     public class GLabel : GComponent
     {
-        string _title = "", _icon;
-
-        public string title
+        public override string text
         {
-            get => _title;
+            get => base.text;
             set
             {
-                _title = value ?? "";
+                base.text = value;
                 GObject t = GetChild("title");
-                if (t != null) t.text = _title;
+                if (t != null) t.text = base.text;
             }
         }
 
-        public override string text { get => title; set => title = value; }
-
         public override string icon
         {
-            get => _icon;
+            get => base.icon;
             set
             {
-                _icon = value;
+                base.icon = value;
                 GObject i = GetChild("icon");
                 if (i != null) i.icon = value;
             }

@@ -12,10 +12,13 @@ namespace FairyGUI
         {
             onAddedToStage.Add(() =>
             {
-                if (!_inited) Init();
-                if (isShowing) DoShowAnimation();
+                if (!_inited)
+                {
+                    _inited = true;
+                    OnInit();
+                }
+                if (isShowing) OnShown();
             });
-            onRemovedFromStage.Add(() => OnHide());
         }
 
         /// <summary>The frame component; the window takes its size.</summary>
@@ -24,10 +27,7 @@ namespace FairyGUI
             get => _contentPane;
             set
             {
-                if (_contentPane == value) return;
-                if (_contentPane != null) RemoveChild(_contentPane);
                 _contentPane = value;
-                if (value == null) return;
                 AddChildAt(value, 0);
                 SetSize(value.width, value.height);
             }
@@ -35,23 +35,10 @@ namespace FairyGUI
 
         public bool isShowing => parent != null;
 
-        public void Show() { GRoot.inst.ShowWindow(this); }
-        public void Hide() { if (isShowing) DoHideAnimation(); }
-        public void HideImmediately() { GRoot.inst.HideWindowImmediately(this); }
-        public void BringToFront() { GRoot.inst.BringToFront(this); }
-        public void MakeFullScreen() { SetSize(GRoot.inst.width, GRoot.inst.height); }
-
-        public void Init()
-        {
-            if (_inited) return;
-            _inited = true;
-            OnInit();
-        }
+        public void Show() { GRoot.inst.AddChild(this); }
+        public void Hide() { if (parent == GRoot.inst) GRoot.inst.RemoveChild(this); }
 
         protected virtual void OnInit() { }
         protected virtual void OnShown() { }
-        protected virtual void OnHide() { }
-        protected virtual void DoShowAnimation() { OnShown(); }
-        protected virtual void DoHideAnimation() { HideImmediately(); }
     }
 }

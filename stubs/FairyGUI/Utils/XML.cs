@@ -12,7 +12,6 @@ namespace FairyGUI.Utils
         public XML(string text) { _e = XElement.Parse(text); }
         XML(XElement e) { _e = e; }
 
-        public string name => _e.Name.LocalName;
         public string text => _e.Value;
 
         public bool HasAttribute(string attrName) => _e.Attribute(attrName) != null;
@@ -25,41 +24,24 @@ namespace FairyGUI.Utils
 
         public int GetAttributeInt(string attrName, int defValue = 0)
         {
-            int v;
-            return int.TryParse(GetAttribute(attrName), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : defValue;
+            return int.TryParse(GetAttribute(attrName), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defValue;
         }
 
         public float GetAttributeFloat(string attrName, float defValue = 0)
         {
-            float v;
-            return float.TryParse(GetAttribute(attrName), NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : defValue;
+            return float.TryParse(GetAttribute(attrName), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : defValue;
         }
 
-        public bool GetAttributeBool(string attrName, bool defValue = false)
-        {
-            string s = GetAttribute(attrName);
-            return s == null ? defValue : s == "true";
-        }
-
-        /// <summary>Child elements, all or those with the given name.</summary>
-        public XMLList Elements(string selector = null)
-        {
-            var list = new XMLList();
-            foreach (XElement c in selector == null ? _e.Elements() : _e.Elements(selector)) list.Add(new XML(c));
-            return list;
-        }
-
-        public XML GetNode(string selector)
-        {
-            XElement c = _e.Element(selector);
-            return c != null ? new XML(c) : null;
-        }
+        /// <summary>Child elements with the given name.</summary>
+        public XMLList Elements(string selector) => List(_e.Elements(selector));
 
         /// <summary>All descendant elements with the given name, in document order.</summary>
-        internal XMLList Descendants(string selector)
+        internal XMLList Descendants(string selector) => List(_e.Descendants(selector));
+
+        static XMLList List(IEnumerable<XElement> elements)
         {
             var list = new XMLList();
-            foreach (XElement c in _e.Descendants(selector)) list.Add(new XML(c));
+            foreach (XElement c in elements) list.Add(new XML(c));
             return list;
         }
     }

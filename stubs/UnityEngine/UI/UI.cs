@@ -12,7 +12,6 @@ namespace UnityEngine.UI
         {
             readonly List<Action> _calls = new List<Action>();
             public void AddListener(Action call) => _calls.Add(call);
-            public void RemoveListener(Action call) => _calls.Remove(call);
             public void Invoke() { foreach (Action a in _calls.ToArray()) a(); }
         }
     }
