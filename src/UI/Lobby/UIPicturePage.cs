@@ -136,6 +136,7 @@ namespace UI.Lobby
             lstPicture.selectedIndex = idx;
             lstPicture.ScrollToView(idx, true);
             GameSltInfo.pictureIdx = idx;
+            GameSltInfo.CurPictureScreenPos = idx;
             int pictureId = _lstPictures[idx];
             if (OnSltChanged != null)
                 OnSltChanged(pictureId);
