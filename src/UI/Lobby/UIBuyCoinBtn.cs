@@ -97,6 +97,7 @@ namespace UI.Lobby
 
         public void OnRemovedWrapper()
         {
+            Dispose();
         }
         #endregion
 
