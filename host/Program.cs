@@ -60,18 +60,38 @@ public static class Program
     }
 
     /// <summary>
-    /// A finger's tap at the object's centre: touch begin, touch end and click, bubbling up.
+    /// A finger's tap at the object's centre: touch begin, touch end and click on the innermost
+    /// visible, touchable object there, bubbling up.
     /// </summary>
     static void Tap(GObject obj)
     {
-        Stage.inst.touchPosition = obj.LocalToGlobal(new Vector2(obj.width / 2, obj.height / 2));
-        obj.onTouchBegin.BubbleCall();
-        obj.onTouchEnd.BubbleCall();
-        obj.onClick.BubbleCall();
+        Vector2 pt = obj.LocalToGlobal(new Vector2(obj.width / 2, obj.height / 2));
+        Stage.inst.touchPosition = pt;
+        GObject hit = HitTest(obj, pt);
+        hit.onTouchBegin.BubbleCall();
+        hit.onTouchEnd.BubbleCall();
+        hit.onClick.BubbleCall();
     }
 
     /// <summary>
-    /// Child names from GRoot joined by '/'; a number picks a list item by its index.
+    /// The topmost visible, touchable child holding the point, followed down; else the object itself.
+    /// </summary>
+    static GObject HitTest(GObject obj, Vector2 pt)
+    {
+        GComponent com = obj as GComponent;
+        for (int i = com == null ? -1 : com.numChildren - 1; i >= 0; i--)
+        {
+            GObject child = com.GetChildAt(i);
+            Vector2 local = child.GlobalToLocal(pt);
+            if (child.visible && child.touchable && local.x >= 0 && local.y >= 0 && local.x < child.width && local.y < child.height)
+                return HitTest(child, pt);
+        }
+        return obj;
+    }
+
+    /// <summary>
+    /// Child names from GRoot joined by '/'; a number picks a list item by its index. Only visible
+    /// objects are found, as a player sees them.
     /// </summary>
     public static GObject Find(string path)
     {
@@ -85,7 +105,7 @@ public static class Program
                 cur = idx < com.numChildren ? com.GetChildAt(idx) : null;
             else
                 cur = FindChild(com, name);
-            if (cur == null) return null;
+            if (cur == null || !cur.visible) return null;
         }
         return cur;
     }
@@ -97,7 +117,7 @@ public static class Program
             GObject child = com.GetChildAt(i);
             if (child.name == name && child.visible) return child;
         }
-        return com.GetChild(name);
+        return null;
     }
 
     static void Print(GObject obj, int depth)

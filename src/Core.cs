@@ -56,8 +56,10 @@ public class Core : MonoBehaviour
         LangueModel.inst.Init();
         GuideManager.inst.Init();
         AnalysticsUtil.Init();
+        AdLabor.Init();
         yield return null;
         WindowManager.Close(WindowId.PRELOAD);
         WindowManager.Open(WindowId.Main);
+        GameUtil.RandomPlayBgSound();
     }
 }

@@ -54,7 +54,6 @@ public class GameInit : MonoBehaviour
 
         // Record and remote config defaults are set up before IAP starts.
         IAPManager.inst.Init();
-        AdLabor.Init();
 
         FairyGUIInit();
 

@@ -386,17 +386,13 @@ public class GameModel
         Message.Send(MsgType.LOBBY_UNLOCK_ONE_DAILY, packId);
     }
 
-    /// <summary>
-    /// Any pack id already present ends the method before the save below, so ids added earlier in
-    /// the loop stay in memory only.
-    /// </summary>
     public void AddWholeMonth2Daily( ThemeInfo info )
     {
         for (int i = 0; i < info.arrPackId.Length; i++) {
             var item = info.arrPackId[i];
 
             if (_lstDailyPackages.Contains(item))
-                return;
+                continue;
 
             _lstDailyPackages.Add(item);
         }
@@ -621,17 +617,13 @@ public class GameModel
 		Message.Send (MsgType.COIN_CHANGE, value);
 	}
 
-	/// <summary>
-	/// The subtraction happens before the check, so a failed consume returns without saving or
-	/// notifying.
-	/// </summary>
 	public void ConsumeCoin(int value)
 	{
-		_coinCnt = _coinCnt - value;
-		if (_coinCnt < 0) {
+		if (_coinCnt < value) {
 			Debug.LogError ("Consume Coin Error!!!");
 			return;
 		}
+		_coinCnt = _coinCnt - value;
 		PlayerPrefs.SetInt ("coin_cnt", _coinCnt);
 		Message.Send (MsgType.COIN_CHANGE, -1 * value);
 	}

@@ -23,6 +23,7 @@ public class MainWindow : WindowExtend, IOcclusionFullWin{
 		visible = show;
 		if(show){
 			UIStacker.UpdateUIState(UI_STATE.HOME);
+			GameSltInfo.CurScreenName = string.Empty;
 		}
 	}
 }

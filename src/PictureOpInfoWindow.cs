@@ -93,11 +93,11 @@ public class PictureOpInfoWindow : WindowExtend{
 	}
 
 	private void OnComfirmBuy(bool fromAd){
-		// The coin cost is zero whenever a free offer is active, but analytics below still records
-		// the picture's full coin price.
+		// The coin cost is zero whenever a free offer is active, and analytics records the cost
+		// actually spent.
 		int cost = GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE ? _info.coin : 0;
 		_model.ConsumeCoin(cost);
-		AnalysticsUtil.CollectCoinOut(_info.coin, COIN_OUT.UNLOCK);
+		AnalysticsUtil.CollectCoinOut(cost, COIN_OUT.UNLOCK);
 		if(GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE){
 			DailyResetModel.inst.OnUnlockPicture();
 		}

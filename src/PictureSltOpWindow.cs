@@ -160,9 +160,9 @@ public class PictureSltOpWindow : WindowExtend, IOcclusionFullWin, IGuideTgt{
 	}
 
 	private void OnUnlockCoinFlyIn(object obj){
-		// Buys when the coin balance plus 25 covers the price; for example, a price of 100 goes
-		// through with a balance of 75.
-		if(GameModel.inst.coin + 25 >= GameSltInfo.CurSltPictureInfo.coin){
+		// The flown-in coins are already in the balance, so it buys only when the balance covers
+		// the price.
+		if(GameModel.inst.coin >= GameSltInfo.CurSltPictureInfo.coin){
 			OnComfirmBuy(true);
 		}
 	}
@@ -273,7 +273,7 @@ public class PictureSltOpWindow : WindowExtend, IOcclusionFullWin, IGuideTgt{
 	private void OnComfirmBuy(bool fromAd){
 		int cost = GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE ? GameSltInfo.CurSltPictureInfo.coin : 0;
 		_model.ConsumeCoin(cost);
-		AnalysticsUtil.CollectCoinOut(GameSltInfo.CurSltPictureInfo.coin, COIN_OUT.UNLOCK);
+		AnalysticsUtil.CollectCoinOut(cost, COIN_OUT.UNLOCK);
 		if(GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE){
 			DailyResetModel.inst.OnUnlockPicture();
 		}
@@ -312,11 +312,10 @@ public class PictureSltOpWindow : WindowExtend, IOcclusionFullWin, IGuideTgt{
 		if(_opCachedId == -1 || selIdx == -1) return;
 		_frmPictureOp.comPicturePage.Scroll2Picture(_opCachedId);
 		_frmPictureOp.comPicturePage.PlayLit(_opCachedId);
-		// Reset before the message below, so that message always sends -1.
-		_opCachedId = -1;
 		_frmPictureOp.comPicturePage.touchable = false;
 		Timers.inst.Add(5f, 1, OnDelayAfterSettle);
 		Message.Send(MsgType.LOBBY_UPDATE_PICTURE_STATE, _opCachedId);// 在最后一个
+		_opCachedId = -1;
 	}
 
 	/// <summary>

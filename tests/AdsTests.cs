@@ -7,6 +7,7 @@ using UnityEngine;
 using WMAdNative;
 using WMAdSdk;
 using Xunit;
+using static TestEnv;
 
 public class AdsTests
 {
@@ -14,11 +15,6 @@ public class AdsTests
     {
         TestEnv.Boot();
         WMAdNative.WMAdSDK.noFill = false;
-    }
-
-    static T Frame<T>(WindowId id) where T : GComponent
-    {
-        return WindowManager.GetWindow(id).contentPane as T;
     }
 
     static void Ready(AdSceneName scene)

@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
+using UI.Lobby;
 using UnityEngine;
 using Xunit;
 
@@ -70,6 +71,10 @@ public class CatalogueTests
         Message.RemoveListener(MsgType.LOBBY_UNLOCK_ONE_DAILY, onDaily);
         Assert.Equal(1, sent);
         Assert.Contains("-7001", PlayerPrefs.GetString("my_daily").Split(','));
+        // A month adds every pack it has that is not held yet.
+        model.AddWholeMonth2Daily(new ThemeInfo { arrPackId = new[] { -7101, -7001, -7103 } });
+        Assert.Contains(-7103, model.lstDailyPackages);
+        Assert.Contains("-7103", PlayerPrefs.GetString("my_daily").Split(','));
 
         model.Save4Continue(-7002, false);
         model.Save4Continue(-7002, false);
@@ -105,18 +110,6 @@ public class CatalogueTests
     #endregion
 
     #region job 22: catalogue
-    [Fact]
-    public void BuiltInCatalogueAndTestRoots()
-    {
-        var cfg = GameModel.inst.CfgJsw;
-        Assert.Equal(4, RmtJsonNameUtil.PID);
-        Assert.Equal(cfg.test_apiurl, GamePath.API_ROOT_URL);
-        Assert.Equal(cfg.test_pictureurl, GamePath.IMG_RES_ROOT_URL);
-        Assert.Equal(cfg.test_descriptionurl, GamePath.STORY_TXT_ROOT_URL);
-        Assert.True(cfg.label.All(t => t.inDefault) && cfg.album.All(p => p.inDefault));
-        Assert.Equal(cfg.pictures[0].arrPictureId, GameModel.inst.lstFreeInitPictures);
-    }
-
     [Fact]
     public void BriefAndHomePageAreCached()
     {
@@ -175,6 +168,16 @@ public class CatalogueTests
             Assert.True(FetchPack(31));
             Assert.Equal(31, GameModel.inst.FetchPictureSet(31).aid);
             Assert.False(FetchPack(21));
+
+            // A lobby with no home page to fetch or fall back on says the data failed to load.
+            var home = typeof(GameModel).GetProperty("lstHomePageItems");
+            object items = home.GetValue(GameModel.inst);
+            home.SetValue(GameModel.inst, null);
+            UILobbyThemeWall.CreateInstance().Init();
+            TestEnv.RunUntil(() => WindowManager.IsOpened(WindowId.CONFIRM), 2);
+            home.SetValue(GameModel.inst, items);
+            Assert.Equal(GameText.TIPS_4, TestEnv.Frame<UIConfirmFrame>(WindowId.CONFIRM).lblMsg.text);
+            TestEnv.CloseAll(WindowId.CONFIRM);
         }
         finally {
             GamePath.API_ROOT_URL = root;

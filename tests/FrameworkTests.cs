@@ -4,17 +4,13 @@ using FairyGUI;
 using UI.Lobby;
 using UnityEngine;
 using Xunit;
+using static TestEnv;
 
 public class FrameworkTests
 {
     public FrameworkTests()
     {
         TestEnv.Boot();
-    }
-
-    static T Frame<T>(WindowId id) where T : GComponent
-    {
-        return WindowManager.GetWindow(id).contentPane as T;
     }
 
     static void Click(GObject obj)

@@ -78,9 +78,12 @@ public class JoinTests
         Assert.Equal(0, frm.ctrlCnt.selectedIndex);
         Assert.Equal(0, frm.comUnlock.ctrlEnough.selectedIndex);
         int coin = GameModel.inst.coin;
-        int cost = GameSltInfo.CurFreeType == FREE_PICTURE_TYPE.NONE ? info.coin : 0;
+        // A free guess unlocks it: no coins are spent, and none are reported spent.
+        GameModel.inst.freeGuessCnt = 1;
         frm.comUnlock.btnConfirm.onClick.Call();
-        Assert.Equal(coin - cost, GameModel.inst.coin);
+        Assert.Equal(coin, GameModel.inst.coin);
+        Assert.Equal(0, GameModel.inst.freeGuessCnt);
+        Assert.Equal(0, ThirdSDK.inst.sentEvents.Last(e => e.Key == "COINS_CONSUME").Value["consume_coins"]);
         Assert.True(GameDataUtil.HasAchievePicture(info.id));
         Assert.Equal(1, frm.ctrlState.selectedIndex);
         Assert.Equal((int)PieceCntUtil.defCnt + 1, frm.ctrlCnt.selectedIndex);
@@ -94,7 +97,7 @@ public class JoinTests
         TestEnv.Run(0.5f);
         Assert.False(WindowManager.IsOpened(WindowId.PICTURE_UNLOCK));
         Assert.True(WindowManager.IsOpened(WindowId.BUY_COIN));
-        Assert.Equal(coin - cost, GameModel.inst.coin);
+        Assert.Equal(coin, GameModel.inst.coin);
         WindowManager.Close(WindowId.BUY_COIN);
         TestEnv.Run(0.5f);
         if (WindowManager.IsOpened(WindowId.AUTO_POP_VIDEO_COIN)) WindowManager.Close(WindowId.AUTO_POP_VIDEO_COIN);
@@ -136,7 +139,8 @@ public class JoinTests
     {
         const string prefab = "{\"children\":[{\"name\":\"over\"}," +
             "{\"name\":\"bird\",\"components\":{\"Animator\":{},\"AnimaCfg\":{\"hasInternalState\":true,\"strPieceIdxs\":\"0,1\"}}}," +
-            "{\"name\":\"tree\",\"components\":{\"Animator\":{},\"AnimaCfg\":{\"hasInternalState\":false,\"strPieceIdxs\":\"2\"}}}]}";
+            "{\"name\":\"tree\",\"components\":{\"Animator\":{},\"AnimaCfg\":{\"hasInternalState\":false,\"strPieceIdxs\":\"2\"}}}," +
+            "{\"name\":\"cloud\",\"components\":{\"Animator\":{},\"AnimaCfg\":{\"hasInternalState\":false,\"strPieceIdxs\":\"\"}}}]}";
         var ms = new MemoryStream();
         using (var zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
         using (var w = new StreamWriter(zip.CreateEntry("live.prefab").Open())) w.Write(prefab);
@@ -145,7 +149,8 @@ public class JoinTests
         JigsawUtil.JoinGame(Pic(1103), false, PIECE_CNT.CNT_35, true);
         TestEnv.Run(0.1f);
         Transform live = UnityEngine.Object.FindObjectOfType<BackStageManager>().transform.GetChild(0);
-        Animator bird = live.Find("bird").GetComponent<Animator>(), tree = live.Find("tree").GetComponent<Animator>();
+        Animator bird = live.Find("bird").GetComponent<Animator>(), tree = live.Find("tree").GetComponent<Animator>(),
+            cloud = live.Find("cloud").GetComponent<Animator>();
         Assert.False(live.Find("over").gameObject.activeSelf);
         Assert.Equal(ANM_STATE.INIT, bird.playedState);
         Assert.False(tree.enabled);
@@ -165,7 +170,7 @@ public class JoinTests
             pieces[i].isFixed = true;
             placed.Add(i);
             Director.Inst.CheckAction(placed);
-            if (i == 0) Assert.Equal(ANM_STATE.INIT, bird.playedState);
+            if (i == 0) Assert.True(cloud.enabled && bird.playedState == ANM_STATE.INIT);
             if (i == 1) Assert.Equal(ANM_STATE.RUNTIME, bird.playedState);
             if (i == 2) Assert.True(tree.enabled);
             if (i < 34) Assert.False(live.Find("over").gameObject.activeSelf);
@@ -202,8 +207,7 @@ public class JoinTests
     [Fact]
     public void BackgroundMusicPlays()
     {
-        GameUtil.RandomPlayBgSound();
-        Assert.Equal("bg_06", AudioSource.played.Last());
+        Assert.Contains(AudioSource.played, c => c.StartsWith("bg_"));
     }
 
     [Fact]

@@ -5,6 +5,7 @@ using ThirdSdk;
 using UI.Lobby;
 using UnityEngine.Networking;
 using Xunit;
+using static TestEnv;
 
 public class LobbyTests
 {
@@ -24,11 +25,6 @@ public class LobbyTests
     {
         TestEnv.Boot();
         TestEnv.RunUntil(() => Wall().lstPacks.numChildren > 0, 5);
-    }
-
-    static T Frame<T>(WindowId id) where T : class
-    {
-        return WindowManager.GetWindow(id).contentPane as T;
     }
 
     static UIThemeFrame Home() { return Frame<UIThemeFrame>(WindowId.Main); }
@@ -68,6 +64,7 @@ public class LobbyTests
         Assert.Equal(1, GRoot.inst.GetChildren().Count(c => c.name == WindowId.Main.ToString()));
         Assert.NotNull(GameModel.inst.CfgJsw);
         Assert.False(string.IsNullOrEmpty(LangueModel.inst.langueCode));
+        Assert.Contains("AD_LOAD_SUCCESS", TestEnv.BootEvents);
     }
 
     [Fact]
@@ -164,6 +161,7 @@ public class LobbyTests
         Assert.True(wall.tlFadeOut.playing);
         Assert.True(WindowManager.IsOpened(WindowId.PICTURE_WALL));
         Assert.True(TestEnv.RunUntil(() => !WindowManager.IsOpened(WindowId.PICTURE_WALL), 1.5f));
+        Assert.Equal(string.Empty, GameSltInfo.CurScreenName);
     }
 
     [Fact]
@@ -184,7 +182,11 @@ public class LobbyTests
         int idx = System.Array.FindIndex(ids, id => !GameDataUtil.HasAchievePicture(id));
         Assert.True(idx >= 0);
         Pic(page, idx).onClick.Call();
-        if (GameModel.inst.coin < 200) GameModel.inst.AddCoin(200);
+        // Coins flown in that still fall short of the price buy nothing.
+        GameModel.inst.ConsumeCoin(GameModel.inst.coin - 90);
+        Message.Send(MsgType.LOBBY_UNLOCK_COIN_FLY_IN);
+        Assert.Equal(90, GameModel.inst.coin);
+        GameModel.inst.AddCoin(110);
         int coins = GameModel.inst.coin;
         Assert.Equal(0, Pic(page, idx).ctrlState.selectedIndex);
         Message.Send(MsgType.LOBBY_UNLOCK_USE_COIN);
@@ -200,8 +202,13 @@ public class LobbyTests
 
         int next = ids.Skip(1).FirstOrDefault(id => !GameDataUtil.HasAchievePicture(id));
         Assert.NotEqual(0, next);
+        object lit = null;
+        System.Action<object> onLit = o => lit = o;
+        Message.AddListener(MsgType.LOBBY_UPDATE_PICTURE_STATE, onLit);
         PictureSltOpWindow.Cache4PlayNewrecordEffect(3101);
         ((PictureSltOpWindow)WindowManager.GetWindow(WindowId.PICTURE_OP)).OnOcclusUpdate(true);
+        Message.RemoveListener(MsgType.LOBBY_UPDATE_PICTURE_STATE, onLit);
+        Assert.Equal(3101, lit);
         Assert.Equal(3101, GameSltInfo.CurSltPictureId);
         Assert.True(TestEnv.RunUntil(() => GameSltInfo.CurSltPictureId == next, 6));
         Close(WindowId.PICTURE_OP);
@@ -255,6 +262,7 @@ public class LobbyTests
         UIAnmCfg.packItemAnm = true;
         UIPackItemAnm anm = UIPackItemAnm.CreateInstance();
         anm.OnAdd2Wrapper();
+        UIAnmCfg.packItemAnm = false;
         Assert.True(anm.tlFlyIn.playing);
 
         UIMyPictureFrame mine = UIMyPictureFrame.CreateInstance();

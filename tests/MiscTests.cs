@@ -7,26 +7,14 @@ using FairyGUI;
 using ThirdSdk;
 using UI.Lobby;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
+using static TestEnv;
 
 public class MiscTests
 {
     public MiscTests()
     {
         TestEnv.Boot();
-    }
-
-    static T Frame<T>(WindowId id) where T : GComponent
-    {
-        return WindowManager.GetWindow(id).contentPane as T;
-    }
-
-    static void CloseAll(params WindowId[] ids)
-    {
-        foreach (WindowId id in ids)
-            while (WindowManager.IsOpened(id)) WindowManager.Close(id, false);
-        TestEnv.Run(0.2f);
     }
 
     static FullGuideWindow Guide()
@@ -342,19 +330,12 @@ public class MiscTests
     }
 
     [Fact]
-    public void DemoLobbyEnter_WiresEightButtons()
+    public void AssetBundleDemo_LoadsItsTextureFromTheRemoteBundle()
     {
         GameObject go = new GameObject("Demo");
-        go.SetActive(false);
-        DemoLobbyEnter demo = go.AddComponent<DemoLobbyEnter>();
-        demo.arrSelect = Enumerable.Range(0, 8).Select(i => new GameObject("btn" + i).AddComponent<Button>()).ToArray();
-        TextWriter stdout = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        go.SetActive(true);
-        foreach (Button btn in demo.arrSelect) btn.onClick.Invoke();
-        Console.SetOut(stdout);
-        Assert.DoesNotContain("Exception", log.ToString());
+        go.AddComponent<AssetBundleDemo>();
+        TestEnv.Run(0.1f);
+        Assert.Equal("angeer01", AssetBundleDemo.texInAB.name);
         UnityEngine.Object.Destroy(go);
     }
 }

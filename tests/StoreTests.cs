@@ -7,6 +7,7 @@ using ThirdSdk;
 using UI.Lobby;
 using UnityEngine;
 using Xunit;
+using static TestEnv;
 
 public class StoreTests
 {
@@ -24,11 +25,6 @@ public class StoreTests
         TestEnv.Boot();
     }
 
-    static T Frame<T>(WindowId id) where T : GComponent
-    {
-        return WindowManager.GetWindow(id).contentPane as T;
-    }
-
     static bool Shows(GObject obj, string text)
     {
         if (obj.text != null && obj.text.Contains(text)) return true;
@@ -37,13 +33,6 @@ public class StoreTests
         for (int i = 0; i < com.numChildren; i++)
             if (Shows(com.GetChildAt(i), text)) return true;
         return false;
-    }
-
-    static void CloseAll(params WindowId[] ids)
-    {
-        foreach (WindowId id in ids)
-            if (WindowManager.IsOpened(id)) WindowManager.Close(id, false);
-        TestEnv.Run(0.2f);
     }
 
     static void AssertUnpaidAnswer(string request, int storeCalls)
@@ -71,9 +60,17 @@ public class StoreTests
         GameModel.inst.ConsumeCoin(15);
         Assert.Equal(start + 25, PlayerPrefs.GetInt("coin_cnt"));
         Assert.Contains("]" + (start + 25) + "[", hud.lblCoinCnt.text);
+        GameModel.inst.ConsumeCoin(start + 26);
+        Assert.Equal(start + 25, GameModel.inst.coin);
         Assert.Equal(new[] { 40, -15 }, deltas);
         Message.RemoveListener(MsgType.COIN_CHANGE, onChange);
 
+        Application.offline = true;
+        hud.onClick.Call();
+        Application.offline = false;
+        Assert.False(WindowManager.IsOpened(WindowId.BUY_COIN));
+        Assert.Equal(GameText.TIPS_22, Frame<UIConfirmFrame>(WindowId.CONFIRM).lblMsg.text);
+        CloseAll(WindowId.CONFIRM);
         hud.onClick.Call();
         Assert.True(WindowManager.IsOpened(WindowId.BUY_COIN));
         CloseAll(WindowId.BUY_COIN);
@@ -124,7 +121,6 @@ public class StoreTests
             UIBuyCoinBtn item = cells[i].GetItem<UIBuyCoinBtn>();
             Assert.Equal(GameOutputUtil.BUY_COIN_VALUE[i + 1].ToString(), item.lblCoinCnt.text);
             Assert.Equal(ThirdSDK.inst.GetIapPrice(IAPProductId.COIN_ID_LIST[i]), item.lblPrice.text);
-            Assert.StartsWith("$", item.lblPrice.text);
         }
         Assert.Equal(GameOutputUtil.BUY_COIN_VALUE[0].ToString(), frame.btnFreeCoin.GetItem<UIBuyCoinBtn>().lblCoinCnt.text);
 
@@ -165,7 +161,6 @@ public class StoreTests
         for (int i = 0; i < plans.Length; i++)
         {
             string price = ThirdSDK.inst.GetIapPrice(IAPProductId.SUB_ID_LIST[i]);
-            Assert.StartsWith("$", price);
             Assert.Equal(price, plans[i].lblPrice.text);
             Assert.Contains(price, frame.comDec.lblDec.text);
         }

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
+using ThirdSdk;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -17,6 +20,8 @@ public static class TestEnv
     public const int PORT = 8765;
     public const float FRAME = 1f / 30;
     public static string DataDir { get; private set; }
+    /// <summary>The analytics events sent by the start, before any test acts.</summary>
+    public static List<string> BootEvents { get; private set; }
     static bool _booted;
     static Process _server;
 
@@ -32,6 +37,19 @@ public static class TestEnv
         SceneManager.LoadScene(ScenceName.Preload);
         Assert.True(RunUntil(() => WindowManager.IsOpened(WindowId.Main), 20), "the lobby did not open");
         Run(1f);
+        BootEvents = ThirdSDK.inst.sentEvents.Select(e => e.Key).ToList();
+    }
+
+    public static T Frame<T>(WindowId id) where T : class
+    {
+        return WindowManager.GetWindow(id).contentPane as T;
+    }
+
+    public static void CloseAll(params WindowId[] ids)
+    {
+        foreach (WindowId id in ids)
+            while (WindowManager.IsOpened(id)) WindowManager.Close(id, false);
+        Run(0.2f);
     }
 
     public static void Run(float seconds)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
 
 namespace UnityEngine
@@ -19,7 +20,10 @@ namespace UnityEngine
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static string productName => "Jigsaw";
         public static string version => "1.0.0";
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        // Offline when set by a test's own call (stand-in switch) or when this machine has no network up.
+        public static bool offline;
+        public static NetworkReachability internetReachability =>
+            !offline && NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
         public static string streamingAssetsPath => Path.Combine(Engine.rootPath, "Assets", "StreamingAssets");
 
         // env GAME_DATA_DIR, else <root>/.data; created if missing.

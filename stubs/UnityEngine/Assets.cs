@@ -62,7 +62,6 @@ namespace UnityEngine
             return true;
         }
 
-        public Color[] GetPixels() => (Color[])_pixels.Clone();
         public void SetPixels(Color[] colors) => colors.CopyTo(_pixels, 0);
 
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)

@@ -1,4 +1,5 @@
 // Stand-in for Unity's UnityWebRequest/DownloadHandler*/WWW: real HTTP to loopback only (and file://), done synchronously at send.
+// The game's remote hosts are sent, with the same path, to the content server stand-in: env CONTENT_SERVER (host:port, default 127.0.0.1:8765).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +41,7 @@ namespace UnityEngine.Networking
 
         public void Dispose() { }
 
-        // body null = connection error. Hosts other than loopback get "network unreachable" without being contacted.
+        // body null = connection error. Other http(s) hosts go to CONTENT_SERVER; any other scheme gets "network unreachable".
         internal static void Fetch(string url, string method, out byte[] body, out string error)
         {
             requestedUrls.Add(url);
@@ -52,7 +53,8 @@ namespace UnityEngine.Networking
                 else error = "Cannot connect to destination host";
                 return;
             }
-            if ((uri.Scheme != "http" && uri.Scheme != "https") || !uri.IsLoopback) { error = "network unreachable"; return; }
+            if (uri.Scheme != "http" && uri.Scheme != "https") { error = "network unreachable"; return; }
+            if (!uri.IsLoopback) uri = new Uri("http://" + (Environment.GetEnvironmentVariable("CONTENT_SERVER") ?? "127.0.0.1:8765") + uri.PathAndQuery);
             try
             {
                 using HttpResponseMessage resp = _http.Send(new HttpRequestMessage(new HttpMethod(method), uri));

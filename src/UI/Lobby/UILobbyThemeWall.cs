@@ -34,10 +34,13 @@ namespace UI.Lobby
         }
 
         /// <summary>
-        /// A failed fetch, or one that returns after the wall is gone, leaves the wall as it is.
+        /// A failed fetch, or one that returns after the wall is gone, leaves the wall as it is; with
+        /// no home page cached either, the player is told that the data failed to load.
         /// </summary>
         private void OnHomePageCached(bool cached)
         {
+            if (!isDisposed && GameModel.inst.lstHomePageItems == null)
+                WinTool.ShowConfirm(GameText.TIPS_4);
             if (!cached || isDisposed || GameModel.inst.lstHomePageItems == null)
                 return;
 

@@ -56,5 +56,5 @@ namespace FairyGUI
 
     public enum AutoSizeType { None, Both, Height }
 
-    public enum EaseType { Linear, SineIn, SineOut, SineInOut, QuadIn, QuadOut, QuadInOut }
+    public enum EaseType { SineIn, QuadOut }
 }
