@@ -23,6 +23,7 @@ public class AssetBundleDemo : MonoBehaviour
         // texInAB stays null until this finishes, so readers of the static field must allow for
         // null.
         var bundle = DownloadHandlerAssetBundle.GetContent(request);
+        if (bundle == null) yield break;
         texInAB = bundle.LoadAsset<Texture2D>("angeer01");
         Debug.Log("ab ok");
 

@@ -48,7 +48,7 @@ public class AutoFPS : MonoBehaviour
     private void LateUpdate()
     {
         if (_beCmpt) return;
-        if (Application.targetFrameRate < MaxFPS - 1) _failCnt++;
+        if (1f / Time.deltaTime < MaxFPS - 1) _failCnt++;
         
         // Re-evaluates only after 50 counted frames or once 15 seconds have passed since the last
         // check.
@@ -58,8 +58,8 @@ public class AutoFPS : MonoBehaviour
         if (_failCnt >= CHECK_CNT)
         {
             Turn2Cmpt();
-            // Schedules a later attempt to go back to MaxFPS.
-            if (_autoCmptCnt < 10) TimeManager.Add(60, OnAutoHigh, false, null);
+            // Schedules a later attempt to go back to MaxFPS, at most ten times.
+            if (_autoCmptCnt++ < 10) TimeManager.Add(60, OnAutoHigh, false, null);
         }
     }
 

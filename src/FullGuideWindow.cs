@@ -24,6 +24,7 @@ public class FullGuideWindow : WindowExtend {
     }
 
     public override void Dispose() {
+        GRoot.inst.root.onTouchBegin.Remove(this.OnStageTouched);
         base.Dispose();
     }
 
@@ -56,7 +57,7 @@ public class FullGuideWindow : WindowExtend {
 
     private void InitControl() {
         // The listener goes on the shared root, so any touch anywhere finishes the free pack
-        // guide. The handler is not removed in Dispose.
+        // guide. The handler is removed in Dispose.
         GRoot.inst.root.onTouchBegin.Add(this.OnStageTouched);
     }
 

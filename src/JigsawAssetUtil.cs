@@ -263,8 +263,7 @@ public class JigsawAssetUtil
     {
         byte[] bytes = Encoding.UTF8.GetBytes(txt);
 
-        // fullPath is not passed on, so this overload always writes under persistentDataPath.
-        Save2Local(relativePath, bytes);
+        Save2Local(relativePath, bytes, fullPath);
     }
 
     public static string ReadFromLocal(string relativePath, bool fullPath = false)
@@ -301,9 +300,7 @@ public class JigsawAssetUtil
         string md5String = string.Empty;
         for (int i = 0; i < res.Length; i++)
         {
-            // Bytes are not zero-padded, e.g. 0x0a gives "a", so lengths vary and differ from
-            // Md5Sum for the same data.
-            md5String += res[i].ToString("x");
+            md5String += res[i].ToString("x2");
         }
 
         return md5String;

@@ -84,13 +84,13 @@ public sealed class LangueModel
             doc.XmlResolver = null;
             doc.LoadXml(textAsset.text);
             var xmlroot = doc.LastChild;
-            foreach (System.Xml.XmlElement e in xmlroot.ChildNodes)
+            foreach (System.Xml.XmlElement e in xmlroot.SelectNodes("*"))
             {
                 if (e.NodeType != System.Xml.XmlNodeType.Element)
                     continue;
-                string text = e.FirstChild.Value;
+                string text = e.InnerText;
                 string orgin = e.HasAttribute("original") ? e.GetAttribute("original") : string.Empty;
-                _dicCodeText.Add(orgin, text);
+                _dicCodeText[orgin] = text;
             }
         });
     }
@@ -110,13 +110,13 @@ public sealed class LangueModel
             doc.XmlResolver = null;
             doc.LoadXml(textAsset.text);
             var xmlroot = doc.LastChild;
-            foreach (System.Xml.XmlElement e in xmlroot.ChildNodes)
+            foreach (System.Xml.XmlElement e in xmlroot.SelectNodes("*"))
             {
                 if (e.NodeType != System.Xml.XmlNodeType.Element)
                     continue;
-                string text = e.FirstChild.Value;
+                string text = e.InnerText;
                 string orgin = e.HasAttribute("original") ? e.GetAttribute("original") : string.Empty;
-                _dicTemplateText.Add(orgin, text);
+                _dicTemplateText[orgin] = text;
             }
         });
     }
@@ -162,6 +162,8 @@ public sealed class LangueModel
         }
 
         this.langueCode = langueCode;
+        isoCode = LangueCode.Code2Iso(langueCode);
         PlayerPrefs.SetString(PREFS_KEY_LANGUE, langueCode);
+        LoadLangue();
     }
 }

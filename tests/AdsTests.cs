@@ -98,6 +98,11 @@ public class AdsTests
         Assert.Same(item, UINativeAdItem.FetchItem());
         TestEnv.Run(10.1f);
         Assert.Equal(shown + 1, WMAdSDK.shown.Count);
+        // The natively placed ad went with the peel, so the reused item shows a new one.
+        holder.AddChild(item);
+        item.ShowAd(false);
+        TestEnv.Run(10.1f);
+        Assert.Equal(shown + 2, WMAdSDK.shown.Count);
         item.Dispose();
         holder.Dispose();
     }

@@ -239,9 +239,23 @@ public class MiscTests
 
             lm.ChangeLangue(zh ? "en_US" : "zh_CN");
             Assert.Equal(zh ? "en_US" : "zh_CN", PlayerPrefs.GetString(LangueModel.PREFS_KEY_LANGUE));
+            Assert.Equal(zh ? "Not enough coins" : "金币不足", GameText.TIPS_5);
+            Assert.Equal(LangueCode.Code2Iso(lm.langueCode), lm.isoCode);
             lm.Init();
             TestEnv.Run(0.2f);
             Assert.Equal(zh ? "Not enough coins" : "金币不足", GameText.TIPS_5);
+
+            // A comment among the entries doesn't stop the load.
+            string dir = Path.Combine(DataDir, "root", "Assets", "Resources", "Langue");
+            Directory.CreateDirectory(dir);
+            foreach (string kind in new[] { "code", "template" })
+                File.WriteAllText(Path.Combine(dir, "xx_XX_" + kind + ".xml"),
+                    "<" + kind + "><!-- note --><text original=\"a\">A</text><text original=\"b\">B</text></" + kind + ">");
+            Environment.SetEnvironmentVariable("GAME_ROOT", Path.Combine(DataDir, "root"));
+            try { lm.ChangeLangue("xx_XX"); }
+            finally { Environment.SetEnvironmentVariable("GAME_ROOT", null); }
+            Assert.Equal("B", lm.TransCodeText("b"));
+            Assert.Equal("B", lm.TransTemplateText("b"));
         }
         finally
         {
@@ -282,18 +296,33 @@ public class MiscTests
     [Fact]
     public void AutoFPS_DropsAfterFiftySlowFrames_ReturnsAfterAMinute()
     {
-        AutoFPS fps = AutoFPS.inst;
-        fps.Turn2Cmpt();
-        fps.TryHighFPS();
-        Application.targetFrameRate = 30;
-        TestEnv.Run(45 * TestEnv.FRAME);
-        Assert.Equal(30, Application.targetFrameRate);
-        TestEnv.Run(10 * TestEnv.FRAME);
-        Assert.Equal(45, Application.targetFrameRate);
-        TestEnv.Run(58f);
-        Assert.Equal(45, Application.targetFrameRate);
-        TestEnv.Run(3f);
-        Assert.Equal(fps.MaxFPS, Application.targetFrameRate);
+        // A governor of its own, as the start's has spent some of its ten returns by now.
+        AutoFPS boot = AutoFPS.inst;
+        boot.Turn2Cmpt();
+        boot.enabled = false;
+        AutoFPS fps = new GameObject("AutoFPS").AddComponent<AutoFPS>();
+        try
+        {
+            // Frames of 1/30 s are slow for a target of 60; a frame rate of 60 is not.
+            fps.TryHighFPS();
+            TestEnv.Run(45 * TestEnv.FRAME);
+            Assert.Equal(fps.MaxFPS, Application.targetFrameRate);
+            TestEnv.Run(10 * TestEnv.FRAME);
+            Assert.Equal(45, Application.targetFrameRate);
+            TestEnv.Run(58f);
+            Assert.Equal(45, Application.targetFrameRate);
+            TestEnv.Run(3f);
+            Assert.Equal(fps.MaxFPS, Application.targetFrameRate);
+            Application.targetFrameRate = -1;
+            Engine.Run(2f, 1f / 60);
+            Assert.Equal(-1, Application.targetFrameRate);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(fps.gameObject);
+            boot.enabled = true;
+            boot.TryHighFPS();
+        }
     }
 
     [Fact]
@@ -326,7 +355,7 @@ public class MiscTests
         Assert.Contains("shown", log.ToString());
 
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", APICache.Md5Sum("abc"));
-        Assert.Equal("90150983cd24fb0d6963f7d28e17f72", JigsawAssetUtil.FetchMd5(Encoding.UTF8.GetBytes("abc")));
+        Assert.Equal("900150983cd24fb0d6963f7d28e17f72", JigsawAssetUtil.FetchMd5(Encoding.UTF8.GetBytes("abc")));
     }
 
     [Fact]

@@ -64,8 +64,8 @@ namespace UI.Lobby
                 if (!(item is UINativeAdItem))
                     continue;
                 UINativeAdItem ui = item as UINativeAdItem;
-                // Only the retry timer is stopped; the shown ad stays attached so a pooled item
-                // can reappear with it.
+                // The retry timer is stopped and a natively placed ad released; a custom UI ad
+                // stays attached so a pooled item can reappear with it.
                 ui.Reuse();
                 holder.RemoveChildAt(i);
                 _lstItemPool.Add(ui);
@@ -99,6 +99,8 @@ namespace UI.Lobby
         public void Reuse()
         {
             Timers.inst.Remove(OnNativeCheckTicker);
+            if (_nativeWrapper != null && !_nativeWrapper.UseCustomUI())
+                CloseAd();
         }
 
         public void ShowAd(bool inPictureList = true)

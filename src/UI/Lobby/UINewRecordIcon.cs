@@ -74,6 +74,7 @@ namespace UI.Lobby
         {
             visible = true;
 
+            CloseEffect();
             GameObject go = GameObject.Instantiate(prefabUI);
             // Scaled by 100 so the particle prefab matches the UI units of the holder.
             go.transform.localScale = new Vector3(100, 100, 1);

@@ -310,6 +310,7 @@ namespace UI.Lobby
             // only if a join was waiting for it.
             if (GameSltInfo.CurSltPictureInfo.file == obj.ToString() && _joinAfterCached)
             {
+                _joinAfterCached = false;
                 OnJoinClick(null);
             }
         }

@@ -45,6 +45,7 @@ namespace UI.Lobby
 				lblTag.text = value;
 				lblTag.autoSize = AutoSizeType.None;
 				lblTag.singleLine = true;
+				if (btnMore.selected) height = lblTag.textHeight;
 				btnMore.selected = false;
 			}
         }

@@ -60,6 +60,7 @@ namespace UI.Lobby
         {
             comTitleBar.adaptTitle.btnHome.onClick.Remove(OnHomeClick);
             Message.RemoveListener(MsgType.LOBBY_THEME_SLT_CHANGE, OnThemeSelectionChanged);
+            TimeManager.Remove(OnCheckPictureImpression, true);
             base.Dispose();
         }
         #region Interface
