@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 21 (my pictures), 22 (catalogue caching) and 23 (asset cache), against the content server.
+/// My pictures, catalogue caching and the asset cache, against the content server.
 /// </summary>
 public class CatalogueTests
 {
@@ -32,7 +32,7 @@ public class CatalogueTests
         return Await<bool>(cb => AsyncGameDataUtil.AsyncFetchPictureSet(packId, (id, ok) => cb(ok && id == packId)));
     }
 
-    #region job 21: my pictures
+    #region my pictures
     [Fact]
     public void MyPicturesAreSavedRestoredAndOrdered()
     {
@@ -109,7 +109,7 @@ public class CatalogueTests
     }
     #endregion
 
-    #region job 22: catalogue
+    #region catalogue
     [Fact]
     public void BriefAndHomePageAreCached()
     {
@@ -185,7 +185,7 @@ public class CatalogueTests
     }
     #endregion
 
-    #region job 23: asset cache
+    #region asset cache
     [Fact]
     public void ApiAnswersAreKeptByUrlHash()
     {

@@ -19,7 +19,7 @@ public class FrameworkTests
         TestEnv.Run(0.1f);
     }
 
-    /// <summary>Job 4 "more": all packs of theme 2 as delayed tiles; the lobby is covered meanwhile.</summary>
+    /// <summary>"More": all packs of theme 2 as delayed tiles; the lobby is covered meanwhile.</summary>
     [Fact]
     public void Pack_ListsThemePacksInWrappers_CoversLobbyUntilBack()
     {
