@@ -25,8 +25,8 @@ public class BackStageManager : MonoBehaviour {
     {
         if (JigsawModel.inst.isAnm)
         {
-            GameObject obj = TexPool.inst.liveBundle.LoadAsset<GameObject>("live");
-            _objAnm = Instantiate(obj);
+            GameObject prefab = TexPool.inst.liveBundle.LoadAsset<GameObject>("live");
+            _objAnm = Instantiate(prefab);
             // Parenting ties the backdrop's lifetime to this stage object.
             _objAnm.transform.parent = transform;
             gameObject.AddComponent<Director>().Init(_objAnm);
