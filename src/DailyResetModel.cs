@@ -131,7 +131,7 @@ public class DailyResetModel
         DateTime lastLoginTime = TimeUtils.FromEpochSeconds(_dataCache.LastLoginUtc);
         DateTime lastLoginDate = new DateTime(lastLoginTime.Year, lastLoginTime.Month, lastLoginTime.Day);
         TimeSpan span = DateTime.Today - lastLoginDate;
-        int days = (int)span.Days;
+        int days = span.Days;
         if (days > 0)
         {
             _dataCache.Reset(days);
