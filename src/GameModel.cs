@@ -670,11 +670,11 @@ public class GameModel
 	void InitOpUtc()
 	{
 		_dictPackOpUtc.Clear ();
-        string upKey = PlayerPrefs.GetString("pack_op_utc");
-        if(string.IsNullOrEmpty(upKey )) {
+        string json = PlayerPrefs.GetString("pack_op_utc");
+        if(string.IsNullOrEmpty(json )) {
             return;
         }
-        var data = JsonUtility.FromJson<PackageOpUtcData>(upKey);
+        var data = JsonUtility.FromJson<PackageOpUtcData>(json);
         if (data == null)
             return;
 
@@ -719,10 +719,10 @@ public class GameModel
 	/// </summary>
 	public int SortUtc(int pack1, int pack2)
 	{
-		uint val1 = GetOpUtc (pack1);
-		uint val2 = GetOpUtc (pack2);
+		uint utc1 = GetOpUtc (pack1);
+		uint utc2 = GetOpUtc (pack2);
 
-		return val1 > val2 ? -1 : 1;
+		return utc1 > utc2 ? -1 : 1;
 	}
 
     /// <summary>
@@ -773,8 +773,7 @@ public class GameModel
     public void UpdateMyPictureUtc(int id)
     {
         if (_dictMyPictures.ContainsKey(id)) {
-            var tmp = _dictMyPictures[id];
-            tmp.opUtc = TimeUtils.UtcSecond;
+            _dictMyPictures[id].opUtc = TimeUtils.UtcSecond;
         }
     }
 
