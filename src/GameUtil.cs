@@ -30,10 +30,10 @@ public class GameUtil
             return;
         }
 
-        PictureInfo pieceInfo = GameSltInfo.LastInfoTry2JoinButNoCached;
+        PictureInfo pictureInfo = GameSltInfo.LastInfoTry2JoinButNoCached;
         bool bFromDaily = GameSltInfo.IsJoinFromDaily;
 
-        LobbyUtil.JoinPicture(pieceInfo, null, bFromDaily);
+        LobbyUtil.JoinPicture(pictureInfo, null, bFromDaily);
     }
 
     public static void OnGameBack2Main()

@@ -102,8 +102,8 @@ public class JigsawAssetBroker
     /// </summary>
     private static Texture2D GenIllumate4Pad(Texture2D texRaw)
     {
-        Vector2Int _offset = new Vector2Int(Mathf.FloorToInt(0.5f * (texRaw.width - GlobalDef.sizePadTex.x)), Mathf.FloorToInt(0.5f * (texRaw.height - GlobalDef.sizePadTex.y)));
-        RectInt padArea = new RectInt(_offset, GlobalDef.sizePadTex);
+        Vector2Int offset = new Vector2Int(Mathf.FloorToInt(0.5f * (texRaw.width - GlobalDef.sizePadTex.x)), Mathf.FloorToInt(0.5f * (texRaw.height - GlobalDef.sizePadTex.y)));
+        RectInt padArea = new RectInt(offset, GlobalDef.sizePadTex);
 
         Texture2D newTex = PhotoUtil.CloneTex(texRaw, padArea);
         return newTex;
