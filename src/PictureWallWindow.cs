@@ -211,20 +211,20 @@ public class PictureWallWindow : WindowExtend, IOcclusionFullWin{
 			else{
 				delayT = 0;
 			}
-			wrapper.DelayWrap(delayT, FetchThemeItem);
+			wrapper.DelayWrap(delayT, FetchPictureItem);
 		}
 		else{
-			UpdatePackItem(index, anm);
+			UpdatePictureItem(index, anm);
 		}
 	}
 
-	private IWrapperItem FetchThemeItem(UIItemWrapper wrapper){
+	private IWrapperItem FetchPictureItem(UIItemWrapper wrapper){
 		var item = UIPictureItemAnm.CreateInstance();
-		UpdatePackItem(wrapper.index, item);
+		UpdatePictureItem(wrapper.index, item);
 		return item;
 	}
 
-	private void UpdatePackItem(int idx, UIPictureItemAnm item){
+	private void UpdatePictureItem(int idx, UIPictureItemAnm item){
 		item.comPicture.comPictureMark.InitUIIgnore(_myWallType == MINE_THEME_ITEM.NEW, _myWallType == MINE_THEME_ITEM.EDITOR);
 		item.Init(_lstPictures[idx]);
 		item.comProbe.ResetPicture(GameModel.inst.FetchPictureInfo(_lstPictures[idx]), GameSltInfo.CurSltPackId, GameSltInfo.CurSltThemeId, idx, idx);
