@@ -16,7 +16,7 @@ namespace UI.Lobby
         public GList lstPackages;
         public const string URL = "ui://37b09f24k0ib5q";
 
-        private List<int> _lstMyPackId;
+        private List<int> _lstMyPictureId;
         private bool _isPass;
 
         public static UIMyPictureFrame CreateInstance()
@@ -39,18 +39,18 @@ namespace UI.Lobby
 
         public override void Dispose()
         {
-            _lstMyPackId = null;
+            _lstMyPictureId = null;
             base.Dispose();
         }
 
         public void InitMyPackages()
         {
             _isPass = false;
-            _lstMyPackId = GameModel.inst.FetchGoingPictures();
+            _lstMyPictureId = GameModel.inst.FetchGoingPictures();
             lstPackages.itemRenderer = OnPictureRender;
             // Two extra cells follow the pictures: index Count shows the finish entry, Count + 1
             // shows the more entry. With 3 pictures there are 5 cells.
-            lstPackages.numItems = _lstMyPackId.Count + 2;
+            lstPackages.numItems = _lstMyPictureId.Count + 2;
             // The list is resized to show all cells, so it does not scroll on its own.
             lstPackages.ResizeToFit(lstPackages.numItems);
         }
@@ -58,10 +58,10 @@ namespace UI.Lobby
         public void InitMyPass()
         {
             _isPass = true;
-            _lstMyPackId = RecordModel.inst.FetchPassList();
+            _lstMyPictureId = RecordModel.inst.FetchPassList();
             lstPackages.itemRenderer = OnPassRender;
             // Passed mode has no extra cells; each cell maps one to one to a passed picture id.
-            lstPackages.numItems = _lstMyPackId.Count;
+            lstPackages.numItems = _lstMyPictureId.Count;
             lstPackages.ResizeToFit(lstPackages.numItems);
         }
 
@@ -74,11 +74,11 @@ namespace UI.Lobby
         {
             UIPictureItem ui = item as UIPictureItem;
 
-            if (index < _lstMyPackId.Count)
+            if (index < _lstMyPictureId.Count)
             {
-                ui.Switch2Mine(_lstMyPackId[index], index, 0);
+                ui.Switch2Mine(_lstMyPictureId[index], index, 0);
             }
-            else if (index == _lstMyPackId.Count)
+            else if (index == _lstMyPictureId.Count)
             {
                 ui.Switch2Finish();
             }
@@ -91,7 +91,7 @@ namespace UI.Lobby
         private void OnPassRender(int index, GObject item)
         {
             UIPictureItem ui = item as UIPictureItem;
-            ui.Switch2Passed(_lstMyPackId[index], index);
+            ui.Switch2Passed(_lstMyPictureId[index], index);
         }
     }
 }
