@@ -185,8 +185,7 @@ namespace UI.Lobby
         /// </summary>
         private void OnJoinClick(EventContext context = null)
         {
-            bool f = GameModel.inst.HasFileLoaded(GameSltInfo.CurSltPictureInfo.file);
-            if (!f)
+            if (!GameModel.inst.HasFileLoaded(GameSltInfo.CurSltPictureInfo.file))
             {
                 // calleeCachePicture must be set by the owner before a join, otherwise this call
                 // throws.
