@@ -18,7 +18,7 @@ public class WMAdEventTracker : MonoBehaviour
 
             // Returns early if an instance already exists, so this path never adds a second
             // tracker.
-            if ((MonoBehaviour)FindObjectOfType(type) != null)
+            if (FindObjectOfType(type) != null)
                 return;
 
             var gameObject = new GameObject(type.ToString());
