@@ -100,7 +100,7 @@ namespace UnityEngine
         public string error { get; }
         public string text => _bytes == null ? "" : new StreamReader(new MemoryStream(_bytes), Encoding.UTF8).ReadToEnd();
 
-        public WWW(string url) { Networking.UnityWebRequest.Fetch(url, "GET", out _bytes, out string err); error = err; }
+        public WWW(string url) { Networking.UnityWebRequest.Fetch(url, Networking.UnityWebRequest.kHttpVerbGET, out _bytes, out string err); error = err; }
 
         // Form-style escaping: space as '+', other reserved bytes as %xx.
         public static string EscapeURL(string s) => HttpUtility.UrlEncode(s, Encoding.UTF8);
